@@ -260,7 +260,7 @@ public class Game : MonoBehaviour {
 		}
 	}
 	public void OnContentUnlocked(string _productId) {
-		animalFactory.CreateRandomAnimalByType(_productId);
+		animalFactory.CreateRandomAnimalByType(_productId, true, null);
 	}
 	public void OnCoinPackageBought(int coinAmount) {
 		// Keeps 1% of the package back and grants it through RewardsHelper, never less than one

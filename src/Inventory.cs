@@ -89,7 +89,7 @@ public class Inventory : UIGroup {
 			OnClose();
 		} else if(_btn == btnStroke) {
 			if(AnimalBox.selected != null && Game.tutorial.IsItemTypeAllowed(AnimalTargetType.Stroke)) {
-				AnimalBox.selected.StartStroke();
+				AnimalBox.selected.StartStroke(null);
 			}
 		} else if(_btn == btnBrush) {
 			if( AnimalBox.selected != null ) {

@@ -1,0 +1,7 @@
+public enum AchievementType {
+	healedAnimals,
+	wasteToBin,
+	playedOutside,
+	StrokeMeter,
+	decoBought
+}

@@ -1,0 +1,7 @@
+public enum AnimalIllness {
+	None,
+	Healed,
+	Flu,
+	Fleas,
+	Injury
+}

@@ -1,0 +1,7 @@
+public enum AnimalType {
+	None,
+	Dog,
+	Cat,
+	Rabbit,
+	All
+}

@@ -1,0 +1,11 @@
+public enum ClickTargetType {
+	box,
+	shelf,
+	clipboard,
+	play,
+	boxDoor,
+	animal,
+	gift,
+	prof,
+	exit
+}

@@ -1,0 +1,6 @@
+public enum DecoState {
+	standard,
+	preview,
+	purchased,
+	lowCoins
+}

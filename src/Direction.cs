@@ -1,0 +1,6 @@
+public enum Direction {
+	Left,
+	Right,
+	Up,
+	Down
+}

@@ -1,0 +1,5 @@
+public enum DropZoneType {
+	Unknown,
+	Shelf,
+	Custom
+}

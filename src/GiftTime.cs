@@ -1,0 +1,5 @@
+public enum GiftTime {
+	none,
+	easter,
+	xmas
+}

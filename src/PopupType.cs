@@ -1,0 +1,5 @@
+public enum PopupType {
+	news,
+	iconText,
+	buyDeco
+}

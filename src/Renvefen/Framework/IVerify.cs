@@ -1,0 +1,7 @@
+namespace Renvefen.Framework
+{
+	public interface IVerify
+	{
+		void Verify(VerifyArgs args);
+	}
+}

@@ -1,0 +1,8 @@
+namespace Renvefen.Framework
+{
+	public enum SoundStopMode
+	{
+		AsAuthored,
+		ForceFade
+	}
+}

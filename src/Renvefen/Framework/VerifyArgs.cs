@@ -1,0 +1,6 @@
+namespace Renvefen.Framework
+{
+	public class VerifyArgs
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public enum Season {
+	spring,
+	summer,
+	autumn,
+	winter
+}

@@ -1,0 +1,5 @@
+public enum StoreCategories {
+	Animals,
+	Bundles,
+	Coins
+}

@@ -1,0 +1,5 @@
+public enum TaskResult {
+	Running,
+	Success,
+	Failure
+}

@@ -1,0 +1,4 @@
+public enum UIAnimEventType {
+	shown,
+	hidden
+}

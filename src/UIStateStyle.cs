@@ -1,0 +1,5 @@
+public enum UIStateStyle {
+	standard,
+	crossfade,
+	additive
+}

@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine: MonoBehaviour (script component with coroutines)
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Host.StartCoroutine(this, routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Host.StopCoroutine(this, routine);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Host.StopCoroutine(this, routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Host.StopAllCoroutines(this);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: Resources
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+	}
+}

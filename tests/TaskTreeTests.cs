@@ -63,7 +63,7 @@ public class TaskTreeTests {
 		Assert.Equal(TaskResult.Success, parallel.UpdateState());
 
 		random.EnterState();
-		Assert.Equal(1, highlights.FindAll(h => h.gameObject.activeSelf).Count);
+		Assert.Single(highlights.FindAll(h => h.gameObject.activeSelf));
 		Assert.Equal(TaskResult.Success, random.UpdateState());
 	}
 

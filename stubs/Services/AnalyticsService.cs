@@ -11,7 +11,7 @@ namespace Analytics
             public Dictionary<string, object> parameters;
         }
 
-        public static readonly List<Event> loggedEvents = new List<Event>();
+        public static List<Event> loggedEvents = new List<Event>();
 
         public static void LogEvent(string _name, Dictionary<string, object> _parameters)
         {

@@ -6,10 +6,10 @@ namespace UnityEngine.Purchasing
 {
     public static class Billing
     {
-        static readonly HashSet<string> s_Paid = new HashSet<string>();
+        static HashSet<string> s_Paid = new HashSet<string>();
 
         /// <summary>Every product id a purchase was asked for, in order.</summary>
-        public static readonly List<string> purchaseRequests = new List<string>();
+        public static List<string> purchaseRequests = new List<string>();
 
         public static int restoreRequests { get; private set; }
 

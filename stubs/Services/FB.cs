@@ -14,7 +14,7 @@ namespace Facebook
 
         public static bool IsInitialized { get; private set; }
 
-        public static readonly List<Purchase> loggedPurchases = new List<Purchase>();
+        public static List<Purchase> loggedPurchases = new List<Purchase>();
 
         public static void Init()
         {

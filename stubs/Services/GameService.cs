@@ -16,7 +16,7 @@ namespace GameServices
 
         public static bool isSignedIn { get { return false; } }
 
-        public static readonly List<Progress> reportedProgress = new List<Progress>();
+        public static List<Progress> reportedProgress = new List<Progress>();
 
         public static void Configure()
         {

@@ -57,6 +57,37 @@ namespace UnityEngine
 			PlayerPrefs.Unload();
 		}
 
+		static readonly Dictionary<FieldInfo, object> s_FirstValues = new Dictionary<FieldInfo, object>();
+
+		/// <summary>
+		/// Sets the static fields of the scripts' assemblies back to their first values, as the engine
+		/// reloads the scripts before each play. The first call notes those values, so it must come
+		/// before the scripts run; a collection starts empty again, an array as it first was.
+		/// </summary>
+		public static void ReloadScripts(params Assembly[] assemblies)
+		{
+			foreach (Assembly assembly in assemblies)
+			{
+				foreach (Type type in assembly.GetTypes())
+				{
+					if (type.ContainsGenericParameters) continue;
+					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.IsLiteral || f.IsInitOnly) continue;
+						if (!s_FirstValues.TryGetValue(f, out object first))
+						{
+							s_FirstValues[f] = f.GetValue(null);
+							continue;
+						}
+						if (first is Array array) first = array.Clone();
+						else if (first != null && !(first is Delegate) && !(first is string) && !first.GetType().IsValueType) first = Activator.CreateInstance(first.GetType());
+						f.SetValue(null, first);
+					}
+				}
+			}
+		}
+
 		/// <summary>Marks a host-built hierarchy as a template: never awakened, not part of the scene.</summary>
 		public static void MakePrefab(GameObject prefab)
 		{

@@ -394,7 +394,7 @@ public static partial class Example {
 		entry.textTitle = Label("Title", entry.gameObject);
 		entry.bought = Obj("Bought", entry.gameObject);
 		entry.timer = Obj("Timer", entry.gameObject);
-		entry.highlight = Obj("Highlight", entry.gameObject);
+		entry.highlight = Obj("Highlight", entry.gameObject, false);
 		return entry.gameObject;
 	}
 

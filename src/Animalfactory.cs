@@ -282,12 +282,13 @@ public class AnimalFactory : MonoBehaviour {
     }
 
     /// <summary>
-    /// A free kind is counted as purchased only if its purchase id was bought.
+    /// A premium kind counts once its purchase id was bought; outside the full version a free kind
+    /// never counts.
     /// </summary>
     public bool HasPurchasedPremiumType(AnimalType _type) {
         for (int i = 0; i < typeInfos.Count; i++) {
             if (typeInfos[i].type == _type) {
-                if (!typeInfos[i].free && !Store.IngameStore.fullVersion) {
+                if (typeInfos[i].free && !Store.IngameStore.fullVersion) {
                     return false;
                 }
                 return Store.IngameStore.IsPurchased(typeInfos[i].iapID);

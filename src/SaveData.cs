@@ -48,6 +48,11 @@ public class SaveData {
 	/// Null until the first save, so every decoration counts as new in a new game.
 	/// </summary>
 	public DecoItemSavedata[] decoData;
+	/// <summary>
+	/// The bought decorations of an old save, one bit per DecoItemInfo.idOld; 0 once the list
+	/// holds them.
+	/// </summary>
+	public int oldDecoData;
 
 	public static void AddCoins(int _coins) {
 		currentData.numCoins += _coins;
@@ -78,6 +83,7 @@ public class SaveData {
 			data.animals[i].LoadFromAnimal(Game.animalFactory.animals[i]);
 		}
 		data.decoData = DecoShop.GetSaveData();
+		data.oldDecoData = 0;
 		data.dirtBucketInInventory = Inventory.GetSaveData();
 		data.day = Game.dayCycle.day;
 
@@ -97,7 +103,7 @@ public class SaveData {
 				factory.maxAnimalId = Mathf.Max(factory.maxAnimalId, animal.props.id + 1);
 			}
 		}
-		DecoShop.SetSaveData(decoData, 0);
+		DecoShop.SetSaveData(decoData, oldDecoData);
 		Game.dayCycle.day = day;
 		if(animals.Length == 0) {
 			Game.dayCycle.BringNewAnimals();

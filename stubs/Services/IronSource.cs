@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class IronSource
 {
-    static readonly IronSource s_Agent = new IronSource();
+    static IronSource s_Agent = new IronSource();
 
     public static IronSource Agent { get { return s_Agent; } }
 

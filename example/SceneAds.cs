@@ -1,0 +1,11 @@
+public static partial class Example {
+	/// <summary>
+	/// The ads: the IronSourceWrapper with the app keys of the three stores.
+	/// </summary>
+	static partial void BuildAds() {
+		IronSourceWrapper ads = New<IronSourceWrapper>("IronSource");
+		ads.keyGoogle = "google-app-key";
+		ads.keyAmazon = "amazon-app-key";
+		ads.keyIOS = "ios-app-key";
+	}
+}

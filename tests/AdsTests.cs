@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.Linq;
+using Store;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class AdsTests {
+	private readonly string m_Save = Example.TempDir();
+
+	private static void Play(string save) {
+		Example.Start(save);
+		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+	}
+
+	private static void BuyWithMoney(string id) {
+		IngameStoreUI ui = Example.objects["Store"].GetComponent<IngameStoreUI>();
+		IngameStoreUI.Show(id);
+		Example.Get<List<IngameStoreEntry>>(ui, "listEntries").First(e => e.id == id).OnClick();
+		Billing.MarkPaid(id);
+		ui.selection.OnBuy(false);
+	}
+
+	[Fact]
+	public void InterstitialsLoadAndShowUntilAdsAreBoughtOff() {
+		Play(m_Save);
+		IronSource agent = IronSource.Agent;
+		Assert.Equal("amazon-app-key", agent.appKey);
+		Assert.Equal(new[] { IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL, IronSourceAdUnits.OFFERWALL }, agent.adUnits);
+		Assert.True(agent.isInterstitialReady());
+		IronSourceWrapper.ShowIntertitial();
+		Assert.Equal(new[] { "DefaultInterstitial" }, agent.interstitialsShown);
+		IronSourceWrapper.ShowIntertitial();
+		Assert.Single(agent.interstitialsShown);
+		Assert.True(agent.isInterstitialReady());
+		Host.Pause(true);
+		Assert.True(agent.paused);
+		Host.Pause(false);
+		Assert.False(agent.paused);
+
+		BuyWithMoney(SpecialIapType.adsFree.ToString());
+		IronSourceWrapper.ShowIntertitial();
+		Assert.Single(agent.interstitialsShown);
+
+		string save = Example.TempDir();
+		Play(save);
+		BuyWithMoney("iapFullUpgrade2");
+		Host.Quit();
+		Play(save);
+		Assert.False(IronSource.Agent.isInterstitialReady());
+		IronSourceWrapper.ShowIntertitial();
+		Assert.Empty(IronSource.Agent.interstitialsShown);
+		Assert.Equal(0, Host.exceptions);
+	}
+
+	[Fact]
+	public void TheHelperVideoCleansEveryPen() {
+		Play(m_Save);
+		AnimalBox dog = Example.pens[AnimalType.Dog], cat = Example.pens[AnimalType.Cat];
+		AnimalTarget dirt = dog.GetTargetByType(AnimalTargetType.Clean);
+		dirt.fill = 0;
+		cat.GetTargetByType(AnimalTargetType.Clean).fill = 1;
+		int attitude = dog.animal.props.properties.attitude;
+		AudioSource audio = Example.game.GetComponent<AudioSource>();
+
+		RewardedVideos.ShowHelperVideo();
+		Assert.Equal(new[] { RewardedVideos.helperPlacement }, IronSource.Agent.rewardedVideosShown);
+		Assert.Equal(0, dirt.fill);
+		Host.Step();
+		Assert.True(Example.factory.boxes.All(b => b.GetTargetByType(AnimalTargetType.Clean).fill == 1));
+		Assert.True(dog.animal.props.GotCleanedToday);
+		Assert.Equal(attitude + 1, dog.animal.props.properties.attitude);
+		Assert.False(cat.animal.props.GotCleanedToday);
+		Assert.True(audio.isPlaying);
+
+		Host.Run(90);
+		Options.playSounds = false;
+		dirt.fill = 0;
+		RewardedVideos.ShowHelperVideo();
+		Host.Step();
+		Assert.Equal(1, dirt.fill);
+		Assert.False(audio.isPlaying);
+		Assert.Equal(0, Host.exceptions);
+	}
+
+	[Fact]
+	public void TheDoctorVideoHealsTheAnimalsWithoutHealth() {
+		Play(m_Save);
+		AnimalProperties dog = Example.pens[AnimalType.Dog].animal.props, cat = Example.pens[AnimalType.Cat].animal.props;
+		dog.properties.health = 0;
+		cat.properties.health = 3;
+		dog.checkedToday = cat.checkedToday = false;
+
+		RewardedVideos.ShowDoctorVideo();
+		Assert.Equal(new[] { RewardedVideos.doctorPlacement }, IronSource.Agent.rewardedVideosShown);
+		Host.Step();
+		Assert.Equal(Properties.healthChecked, dog.properties.health);
+		Assert.True(dog.checkedToday);
+		Assert.Equal(3, cat.properties.health);
+		Assert.False(cat.checkedToday);
+
+		Example.Tap(Example.pens[AnimalType.Cat].gameObject);
+		Assert.Same(cat, Game.GetCurrentAnimal().props);
+		cat.properties.health = -2;
+		int weight = cat.properties.weight;
+		RewardedVideos.ShowDoctorVideo();
+		Host.Step();
+		Assert.Equal(Properties.healthChecked, cat.properties.health);
+		Assert.Equal(weight, cat.properties.weight);
+		Assert.Equal(0, Host.exceptions);
+	}
+}

@@ -107,6 +107,7 @@ public class StoreTests {
 		Billing.MarkPaid("coins_500");
 		Selection.OnBuy(false);
 		Assert.Equal(500, SaveData.coins);
+		Assert.Equal(new[] { "coins_500" }, Facebook.FB.loggedPurchases);
 		Assert.Equal(new[] { true, false, false }, Buttons());
 		Host.Quit();
 

@@ -8,17 +8,8 @@ namespace CrossPromo
         /// <summary>Raised when the player presses the promo button.</summary>
         public static Action onButtonClick = delegate () { };
 
-        public static bool initialized { get; private set; }
-
         public static void Init()
         {
-            initialized = true;
-        }
-
-        /// <summary>The player presses the promo button.</summary>
-        public static void Click()
-        {
-            onButtonClick();
         }
     }
 }

@@ -1,20 +1,14 @@
-// Stand-in for the Facebook SDK: init and app-event purchase logging, recorded in a list.
+// Stand-in for the Facebook SDK: init and app-event purchase logging (kept in a list, nothing is sent).
 using System.Collections.Generic;
 
 namespace Facebook
 {
     public static class FB
     {
-        public class Purchase
-        {
-            public float amount;
-            public string currency;
-            public string sku;
-        }
-
         public static bool IsInitialized { get; private set; }
 
-        public static List<Purchase> loggedPurchases = new List<Purchase>();
+        /// <summary>The skus of the logged purchases.</summary>
+        public static List<string> loggedPurchases = new List<string>();
 
         public static void Init()
         {
@@ -23,7 +17,7 @@ namespace Facebook
 
         public static void LogPurchase(float _amount, string _currency, string _sku)
         {
-            loggedPurchases.Add(new Purchase { amount = _amount, currency = _currency, sku = _sku });
+            loggedPurchases.Add(_sku);
         }
     }
 }

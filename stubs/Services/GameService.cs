@@ -12,21 +12,16 @@ namespace GameServices
             public float steps;
         }
 
-        public static bool configured { get; private set; }
-
-        public static bool isSignedIn { get { return false; } }
-
         public static List<Progress> reportedProgress = new List<Progress>();
 
         public static void Configure()
         {
-            configured = true;
         }
 
         /// <summary>Answers at once through the callback: not signed in.</summary>
         public static void SignIn(Action<bool> _callback)
         {
-            _callback(isSignedIn);
+            _callback(false);
         }
 
         public static void IncrementAchievement(string _achievementId, float _steps)

@@ -45,7 +45,6 @@ public class IronSource
     public void loadInterstitial()
     {
         m_InterstitialReady = true;
-        m_Pending.Enqueue(IronSourceEvents.RaiseInterstitialAdReady);
     }
 
     public void showInterstitial(string _placement)
@@ -54,8 +53,6 @@ public class IronSource
 
         m_InterstitialReady = false;
         interstitialsShown.Add(_placement);
-        m_Pending.Enqueue(IronSourceEvents.RaiseInterstitialAdOpened);
-        m_Pending.Enqueue(IronSourceEvents.RaiseInterstitialAdClosed);
     }
 
     public bool isRewardedVideoAvailable()
@@ -66,11 +63,10 @@ public class IronSource
     public void showRewardedVideo(string _placement)
     {
         rewardedVideosShown.Add(_placement);
-        IronSourcePlacement placement = new IronSourcePlacement(_placement);
         m_Pending.Enqueue(IronSourceEvents.RaiseRewardedVideoAdOpened);
         m_Pending.Enqueue(IronSourceEvents.RaiseRewardedVideoAdStarted);
         m_Pending.Enqueue(IronSourceEvents.RaiseRewardedVideoAdEnded);
-        m_Pending.Enqueue(() => IronSourceEvents.RaiseRewardedVideoAdRewarded(placement));
+        m_Pending.Enqueue(() => IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement()));
         m_Pending.Enqueue(IronSourceEvents.RaiseRewardedVideoAdClosed);
     }
 

@@ -12,10 +12,6 @@ public class IronSourceEvents : MonoBehaviour
     public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
     public static event Action<IronSourceError> onRewardedVideoAdShowFailedEvent;
 
-    public static event Action onInterstitialAdReadyEvent;
-    public static event Action onInterstitialAdOpenedEvent;
-    public static event Action onInterstitialAdClosedEvent;
-
     void Update()
     {
         IronSource.Agent.DispatchPending();
@@ -27,7 +23,4 @@ public class IronSourceEvents : MonoBehaviour
     internal static void RaiseRewardedVideoAdStarted() { if (onRewardedVideoAdStartedEvent != null) onRewardedVideoAdStartedEvent(); }
     internal static void RaiseRewardedVideoAdEnded() { if (onRewardedVideoAdEndedEvent != null) onRewardedVideoAdEndedEvent(); }
     internal static void RaiseRewardedVideoAdRewarded(IronSourcePlacement _placement) { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(_placement); }
-    internal static void RaiseInterstitialAdReady() { if (onInterstitialAdReadyEvent != null) onInterstitialAdReadyEvent(); }
-    internal static void RaiseInterstitialAdOpened() { if (onInterstitialAdOpenedEvent != null) onInterstitialAdOpenedEvent(); }
-    internal static void RaiseInterstitialAdClosed() { if (onInterstitialAdClosedEvent != null) onInterstitialAdClosedEvent(); }
 }

@@ -1,12 +1,7 @@
-// Stand-in for the Unity engine: UI Button (its onClick is invoked by whoever presses it)
+// Stand-in for the Unity engine: UI Button
 namespace UnityEngine.UI
 {
 	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : UnityEvent
-		{
-		}
-
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly s_Engine = typeof(Object).Assembly;
 
-		internal static Object Instantiate(Object original, Transform parent, bool worldSpace, ClonePose? pose)
+		internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -51,11 +51,6 @@ namespace UnityEngine
 				rt.m_LocalRotation = st.rotation;
 			}
 			if (parent != null) rt.Reparent(parent, worldSpace);
-			if (pose.HasValue)
-			{
-				rt.position = pose.Value.position;
-				rt.rotation = pose.Value.rotation;
-			}
 			if (Host.loaded && root.activeInHierarchy && !root.isPrefab) Host.Activate(root);
 			return map[original];
 		}

@@ -9,19 +9,11 @@ namespace UnityEngine
 
 		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + ToText(message)); }
 
-		public static void LogError(object message)
-		{
-			Host.errors++;
-			Console.Out.WriteLine("Error: " + ToText(message));
-		}
+		public static void LogError(object message) { Console.Out.WriteLine("Error: " + ToText(message)); }
 
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
-		public static void LogException(Exception exception)
-		{
-			Host.errors++;
-			Console.Out.WriteLine("Exception: " + exception);
-		}
+		public static void LogException(Exception exception) { Console.Out.WriteLine("Exception: " + exception); }
 
 		static string ToText(object message) { return message != null ? message.ToString() : "Null"; }
 	}

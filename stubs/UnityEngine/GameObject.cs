@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_PrefabRoot;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -64,10 +62,7 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(componentType))
 				return ReplaceTransform(componentType);
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type required in new[] { r.m_Type0, r.m_Type1 })
-					if (required != null && GetComponent(required) == null) AddComponent(required);
-			}
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Host.OnComponentAdded(c);
@@ -111,14 +106,6 @@ namespace UnityEngine
 			foreach (Component c in m_Components)
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			var result = new List<T>();
-			foreach (Component c in m_Components)
-				if (c is T t) result.Add(t);
-			return result.ToArray();
 		}
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }

@@ -26,10 +26,6 @@ namespace UnityEngine
 
 		/// <summary>Exceptions thrown by messages and coroutines (caught and logged).</summary>
 		public static int exceptions;
-		public static Exception lastException;
-
-		/// <summary>Debug.LogError / LogException calls.</summary>
-		public static int errors;
 
 		public static bool isEditor;
 
@@ -45,8 +41,6 @@ namespace UnityEngine
 			s_InEndOfFrame = false;
 			loaded = false;
 			exceptions = 0;
-			lastException = null;
-			errors = 0;
 			isEditor = false;
 			Time.Reset();
 			Input.Reset();
@@ -92,12 +86,6 @@ namespace UnityEngine
 		public static void MakePrefab(GameObject prefab)
 		{
 			prefab.m_PrefabRoot = true;
-		}
-
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
 		}
 
 		public static void SetPointer(Vector2 screenPos, bool pressed) { Input.SetPointer(screenPos, pressed); }
@@ -364,12 +352,6 @@ namespace UnityEngine
 			s_Coroutines.Remove(co);
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine co in s_Coroutines.ToArray())
-				if (co.m_Owner == owner && co.m_Routine == routine) StopCoroutine(owner, co);
-		}
-
 		internal static void StopAllCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_Coroutines.ToArray())
@@ -478,7 +460,6 @@ namespace UnityEngine
 		internal static void Report(Exception e)
 		{
 			exceptions++;
-			lastException = e;
 			Debug.LogException(e);
 		}
 	}

@@ -8,21 +8,18 @@ namespace UnityEngine
 		static Vector3 s_MousePosition;
 		static bool s_Pressed;
 		static bool s_Down;
-		static bool s_Up;
 		static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
 		public static bool GetMouseButton(int button) { return button == 0 && s_Pressed; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Up; }
 		public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
 
 		internal static void SetPointer(Vector2 position, bool pressed)
 		{
 			s_MousePosition = new Vector3(position.x, position.y, 0f);
 			if (pressed && !s_Pressed) s_Down = true;
-			if (!pressed && s_Pressed) s_Up = true;
 			s_Pressed = pressed;
 		}
 
@@ -31,7 +28,6 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			s_Down = false;
-			s_Up = false;
 			s_KeysDown.Clear();
 		}
 

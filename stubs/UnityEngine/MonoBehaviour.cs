@@ -14,15 +14,5 @@ namespace UnityEngine
 		{
 			Host.StopCoroutine(this, routine);
 		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Host.StopCoroutine(this, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Host.StopAllCoroutines(this);
-		}
 	}
 }

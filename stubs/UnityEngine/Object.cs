@@ -22,56 +22,14 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return m_InstanceID; }
 
-		internal bool IsAlive { get { return !m_Destroyed; } }
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Instantiate(original, null, false, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, false, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-		{
-			return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, null, true, new ClonePose(position, rotation));
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-		{
-			return Cloner.Instantiate(original, parent, true, new ClonePose(position, rotation));
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Instantiate((Object)original);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, parent);
+			return (T)Cloner.Instantiate(original, null, false);
 		}
 
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
-			return (T)Instantiate((Object)original, parent, worldPositionStays);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation, parent);
+			return (T)Cloner.Instantiate(original, parent, worldPositionStays);
 		}
 
 		/// <summary>Destroys at the end of the current frame (at once outside a frame).</summary>
@@ -102,12 +60,5 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceID; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-	}
-
-	internal struct ClonePose
-	{
-		public Vector3 position;
-		public Quaternion rotation;
-		public ClonePose(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 	}
 }

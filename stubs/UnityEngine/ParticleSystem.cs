@@ -1,23 +1,18 @@
-// Stand-in for the Unity engine: ParticleSystem (play state, emission rate and emitted count kept; nothing simulates)
+// Stand-in for the Unity engine: ParticleSystem (play state, emitted count and emission rate kept; nothing simulates)
 using System;
 
 namespace UnityEngine
 {
-	/// <summary>Plays from Play until Stop. Emitted particles are counted until Clear.</summary>
+	/// <summary>Plays from Play until Stop.</summary>
 	public class ParticleSystem : Component
 	{
 		private float m_RateOverTime = 10f;
 		[NonSerialized] private bool m_Playing;
-		[NonSerialized] private int m_ParticleCount;
+		[NonSerialized] private int m_Count;
 
 		public bool isPlaying
 		{
 			get { return m_Playing; }
-		}
-
-		public int particleCount
-		{
-			get { return m_ParticleCount; }
 		}
 
 		public EmissionModule emission
@@ -29,9 +24,14 @@ namespace UnityEngine
 
 		public void Stop() { m_Playing = false; }
 
-		public void Clear() { m_ParticleCount = 0; }
+		public int particleCount
+		{
+			get { return m_Count; }
+		}
 
-		public void Emit(int count) { m_ParticleCount += count; }
+		public void Clear() { m_Count = 0; }
+
+		public void Emit(int count) { m_Count += count; }
 
 		/// <summary>A view of the system's emission settings: setting through a copy changes the system.</summary>
 		public struct EmissionModule

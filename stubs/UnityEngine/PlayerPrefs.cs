@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	/// <summary>One entry per line: key, type letter (i, f, s) and value, tab separated, escaped.</summary>
+	/// <summary>One entry per line: key, type letter (i, s) and value, tab separated, escaped.</summary>
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> s_Values;
@@ -29,7 +29,6 @@ namespace UnityEngine
 					string key = Unescape(parts[0]);
 					string text = Unescape(parts[2]);
 					if (parts[1] == "i") s_Values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-					else if (parts[1] == "f") s_Values[key] = float.Parse(text, CultureInfo.InvariantCulture);
 					else s_Values[key] = text;
 				}
 				return s_Values;
@@ -41,32 +40,15 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
 
 		static void Set(string key, object value)
 		{
@@ -79,9 +61,8 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string text = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture)
-					: kv.Value is int i ? i.ToString(CultureInfo.InvariantCulture) : (string)kv.Value;
+				string type = kv.Value is int ? "i" : "s";
+				string text = kv.Value is int i ? i.ToString(CultureInfo.InvariantCulture) : (string)kv.Value;
 				sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);

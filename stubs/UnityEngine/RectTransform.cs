@@ -43,10 +43,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>From sizeDelta and pivot (no parent layout).</summary>
+		/// <summary>From sizeDelta (no parent layout).</summary>
 		public Rect rect
 		{
-			get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
+			get { return new Rect(m_SizeDelta.x, m_SizeDelta.y); }
 		}
 
 		internal override void CopyFrom(Transform other)

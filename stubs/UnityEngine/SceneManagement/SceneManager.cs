@@ -6,8 +6,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		/// <summary>Host-built objects without parent that are not prefabs, and instantiated roots.</summary>
-		public GameObject[] GetRootGameObjects() { return Host.SceneRoots().ToArray(); }
-
 		public void GetRootGameObjects(List<GameObject> rootGameObjects)
 		{
 			rootGameObjects.Clear();

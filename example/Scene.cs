@@ -35,11 +35,16 @@ public static partial class Example {
 	/// </summary>
 	public static void Run(string dataPath, int frames) {
 		Start(dataPath);
+		Print("started");
 		Host.Run(frames);
 		Host.Quit();
-		Debug.Log("day " + Game.dayCycle.day + ", coins " + SaveData.coins + ", tutorial quest " + SaveData.currentData.tutorialQuestId + " step " + SaveData.currentData.tutorialQuestStep);
+		Print("quit");
+	}
+
+	private static void Print(string when) {
+		Debug.Log(when + ": day " + Game.dayCycle.day + ", coins " + SaveData.coins + ", tutorial quest " + SaveData.currentData.tutorialQuestId + " step " + SaveData.currentData.tutorialQuestStep + ", news shown " + ui.popups[(int)PopupType.news].root.activeSelf);
 		foreach(Animal animal in factory.animals) {
-			Debug.Log("pen " + animal.GetBox().name + ": animal " + animal.props.id + " " + animal.GetBox().GetLocalizedName() + " " + animal.props.properties);
+			Debug.Log("  " + animal.GetBox().name + ": animal " + animal.props.id + " " + animal.GetBox().GetLocalizedName() + " " + animal.props.properties);
 		}
 	}
 

@@ -8,11 +8,6 @@ using Xunit;
 public class AdsTests {
 	private readonly string m_Save = Example.TempDir();
 
-	private static void Play(string save) {
-		Example.Start(save);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
-	}
-
 	private static void BuyWithMoney(string id) {
 		IngameStoreUI ui = Example.objects["Store"].GetComponent<IngameStoreUI>();
 		IngameStoreUI.Show(id);
@@ -23,7 +18,7 @@ public class AdsTests {
 
 	[Fact]
 	public void InterstitialsLoadAndShowUntilAdsAreBoughtOff() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		IronSource agent = IronSource.Agent;
 		Assert.Equal("amazon-app-key", agent.appKey);
 		Assert.Equal(new[] { IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL, IronSourceAdUnits.OFFERWALL }, agent.adUnits);
@@ -43,10 +38,10 @@ public class AdsTests {
 		Assert.Single(agent.interstitialsShown);
 
 		string save = Example.TempDir();
-		Play(save);
+		Player.Play(save);
 		BuyWithMoney("iapFullUpgrade2");
 		Host.Quit();
-		Play(save);
+		Player.Play(save);
 		Assert.False(IronSource.Agent.isInterstitialReady());
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Empty(IronSource.Agent.interstitialsShown);
@@ -55,7 +50,7 @@ public class AdsTests {
 
 	[Fact]
 	public void TheHelperVideoCleansEveryPen() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		AnimalBox dog = Example.pens[AnimalType.Dog], cat = Example.pens[AnimalType.Cat];
 		AnimalTarget dirt = dog.GetTargetByType(AnimalTargetType.Clean);
 		dirt.fill = 0;
@@ -85,7 +80,7 @@ public class AdsTests {
 
 	[Fact]
 	public void TheDoctorVideoHealsTheAnimalsWithoutHealth() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		AnimalProperties dog = Example.pens[AnimalType.Dog].animal.props, cat = Example.pens[AnimalType.Cat].animal.props;
 		dog.properties.health = 0;
 		cat.properties.health = 3;

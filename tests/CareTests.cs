@@ -1,35 +1,16 @@
 using System.Linq;
 using GameServices;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 public class CareTests {
 	private readonly string m_Save = Example.TempDir();
 
-	internal static bool Playing(ESound sound) {
-		return SoundPlayer.Instance.GetComponentsInChildren<AudioSource>().Any(s => s.clip.name == sound.ToString() && s.isPlaying);
-	}
-
 	/// <summary>A fresh start with the tutorial done, then into the dog's pen.</summary>
-	internal static AnimalBox StartInDogPen(string save) {
-		Example.Start(save);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
-		Enter(Example.pens[AnimalType.Dog].gameObject);
+	private static AnimalBox StartInDogPen(string save) {
+		Player.Play(save);
+		Player.Enter(Example.pens[AnimalType.Dog].gameObject);
 		return Example.pens[AnimalType.Dog];
-	}
-
-	internal static void Enter(GameObject target) {
-		Example.Tap(target);
-		Assert.True(Example.RunUntil(() => CamControl.IsAtTarget() && !UISystem.IsTransitionActive() && UISystem.currentState.id != UIStateID.camStartToBox));
-	}
-
-	/// <summary>Drags the slot's item onto the world point, as the slot's event triggers do.</summary>
-	internal static void Drop(int slot, Vector3 worldPos) {
-		PointerEventData data = new PointerEventData() { position = Example.ScreenPoint(worldPos) };
-		Example.inventory.OnItemDragBegin(slot);
-		Example.inventory.OnItemDrag(data);
-		Example.inventory.OnItemDragEnd(data);
 	}
 
 	private static Item Slot(int slot) {
@@ -43,19 +24,19 @@ public class CareTests {
 		dog.props.properties.weight = 9;
 		Vector3 spot = pen.transform.position + Vector3.up * 1.5f;
 
-		Drop(1, spot);
-		Drop(0, spot);
-		Drop(2, spot);
+		Player.Drop(1, spot);
+		Player.Drop(0, spot);
+		Player.Drop(2, spot);
 		Assert.True(new[] { AnimalTargetType.Food, AnimalTargetType.Drink, AnimalTargetType.Clean }.All(t => pen.GetTargetByType(t).fill == 1));
 		Assert.True(dog.props.GotFoodToday && dog.props.GotWaterToday && dog.props.GotCleanedToday);
 		Assert.Equal("[weight=10 furcare=3 activity=6 attitude=5 health=3]", dog.props.properties.ToString());
 
-		Drop(1, Example.pens[AnimalType.Cat].transform.position + new Vector3(-3f, 0f, 0f));
+		Player.Drop(1, Example.pens[AnimalType.Cat].transform.position + new Vector3(-3f, 0f, 0f));
 		Assert.Equal(10, dog.props.properties.weight);
 		Assert.Same(pen.animalDefinition.items[0], Slot(1).definition);
-		Assert.False(Playing(ESound.ItemOnNoTarget));
-		Drop(5, spot);
-		Assert.True(Playing(ESound.ItemOnNoTarget));
+		Assert.False(Player.Playing(ESound.ItemOnNoTarget));
+		Player.Drop(5, spot);
+		Assert.True(Player.Playing(ESound.ItemOnNoTarget));
 		Assert.Same(Inventory.dirtBucketDefinition, Slot(5).definition);
 		Assert.Equal(0, Host.exceptions);
 	}
@@ -66,15 +47,15 @@ public class CareTests {
 		Animal dog = pen.animal;
 		Assert.True(Example.RunUntil(() => dog.GetFollower().IsAtTarget()));
 
-		Drop(3, dog.transform.position);
+		Player.Drop(3, dog.transform.position);
 		Assert.Same(pen.GetTargetByType(AnimalTargetType.SpecialFood), dog.GetFollower().target);
 		Assert.True(dog.props.gotSpecialFoodToday && dog.props.properties.attitude == 6);
 
 		Host.Step();
-		Drop(3, dog.transform.position);
+		Player.Drop(3, dog.transform.position);
 		Assert.Equal(6, dog.props.properties.attitude);
 
-		Drop(1, dog.transform.position);
+		Player.Drop(1, dog.transform.position);
 		Assert.Equal(1, pen.GetTargetByType(AnimalTargetType.Food).fill);
 		Assert.True(dog.props.GotFoodToday);
 	}
@@ -82,19 +63,19 @@ public class CareTests {
 	[Fact]
 	public void TheDirtBucketGoesIntoTheBinAndIsSaved() {
 		AnimalBox pen = StartInDogPen(m_Save);
-		Drop(2, pen.transform.position + Vector3.up * 1.5f);
+		Player.Drop(2, pen.transform.position + Vector3.up * 1.5f);
 		Assert.True(Inventory.IsDirtBucketInInventory());
 		Example.inventory.OnButton(Example.inventory.btnLeave);
 		Assert.True(SaveData.currentData.dirtBucketInInventory);
 
-		Enter(Example.objects["Shelf"]);
+		Player.Enter(Example.objects["Shelf"]);
 		Vector3 bin = Example.objects["Shelf"].transform.position;
-		Drop(0, bin);
-		Assert.True(Playing(ESound.Cancel));
+		Player.Drop(0, bin);
+		Assert.True(Player.Playing(ESound.Cancel));
 		Assert.Same(Inventory.waterBucketDefinition, Slot(0).definition);
 
 		int reported = GameService.reportedProgress.Count(p => p.achievementId == "wasteToBin");
-		Drop(5, bin);
+		Player.Drop(5, bin);
 		Assert.False(Inventory.IsDirtBucketInInventory());
 		Assert.Equal(1, SaveData.currentData.achievementData.numPutWasteToBin);
 		Assert.Equal(reported + 1, GameService.reportedProgress.Count(p => p.achievementId == "wasteToBin"));
@@ -111,9 +92,9 @@ public class CareTests {
 		AnimalFactory factory = Example.factory;
 		Assert.Equal(1, factory.animalsNotCaredFor[AnimalType.Dog]);
 		Vector3 spot = pen.transform.position + Vector3.up * 1.5f;
-		Drop(0, spot);
-		Drop(1, spot);
-		Drop(2, spot);
+		Player.Drop(0, spot);
+		Player.Drop(1, spot);
+		Player.Drop(2, spot);
 		Assert.False(factory.animalsCaredFor.ContainsKey(AnimalType.Dog));
 
 		Example.Tap(pen.board.gameObject);

@@ -13,7 +13,7 @@ public class ClipboardTests {
 	}
 
 	private static Animal StartAndOpenBoard() {
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		Example.Tap(Example.pens[AnimalType.Dog].gameObject);
 		Assert.True(Example.RunUntil(() => !UISystem.IsTransitionActive(), 120));
 		return OpenBoard();
@@ -24,10 +24,6 @@ public class ClipboardTests {
 		Assert.Equal(UIStateID.clipboard, UISystem.currentState.id);
 		Assert.True(board.active);
 		return Example.pens[AnimalType.Dog].animal;
-	}
-
-	private static bool Playing(ESound sound) {
-		return SoundPlayer.Instance.GetComponentsInChildren<AudioSource>().Any(s => s.clip.name == sound.ToString() && s.isPlaying);
 	}
 
 	private static UISystem.Popup IconPopup() {
@@ -99,7 +95,7 @@ public class ClipboardTests {
 		Assert.Equal(new[] { c.locaIdChoice1, c.locaIdChoice2, c.locaIdChoice3 }.Select(Loca), board.txtAnswers.Select(t => t.text));
 
 		board.OnAnswer(1);
-		Assert.True(Playing(ESound.quizWrong));
+		Assert.True(Player.Playing(ESound.quizWrong));
 		Assert.Equal(Loca("INSPECTION_WRONG"), IconPopup().text.text);
 		board.OnAnswer(-1);
 		Assert.False(board.animator.GetBool("quiz"));
@@ -112,7 +108,7 @@ public class ClipboardTests {
 		Assert.False(board.animator.GetBool("quiz"));
 		Assert.Equal("Illness: " + dog.props.illness + " (getting better)", board.txtStatus.text);
 		Assert.False(board.btnCheckup.gameObject.activeSelf);
-		Assert.True(Playing(ESound.quizRight));
+		Assert.True(Player.Playing(ESound.quizRight));
 		Assert.Equal(Loca("INSPECTION_CORRECT"), IconPopup().text.text);
 		Assert.Equal("healedAnimals", Assert.Single(GameService.reportedProgress).achievementId);
 		Assert.True(dog.props.checkedToday);

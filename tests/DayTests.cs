@@ -17,7 +17,7 @@ public class DayTests {
 		Host.Run(2);
 		Example.Tap(Exit);
 		Assert.Equal(1, Game.dayCycle.day);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 
 		Animal dog = Dog.animal, cat = Cat.animal;
 		dog.props.properties.health = Properties.healthChecked;
@@ -50,7 +50,7 @@ public class DayTests {
 		AnimalFactory factory = Example.factory;
 		Assert.True(factory.animals.Count == 2 && factory.animals.All(a => a.props.isNewGuest));
 		Assert.True(Example.pens[AnimalType.Rabbit].IsFree());
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 
 		factory.maxNewAnimalsPerDay = 1;
 		factory.RemoveAnimal(Cat.animal.props.id);

@@ -39,7 +39,7 @@ public class DecoTests {
 		Assert.True(Item("deco_radio").shopEntry.indicatorMusic.activeSelf);
 		Buy("deco_tree", PopupRetval.yes);
 		Example.decoShop.OnClose();
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 
 		Open();
 		Assert.Equal(new[] { "deco_bench", "deco_radio", "deco_tree" }, Entries());
@@ -57,7 +57,7 @@ public class DecoTests {
 		int newItems = -1;
 		Example.Start(m_Save);
 		DecoShop.onNewItems += n => newItems = n;
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		SaveData.AddCoins(150);
 		Open();
 		DecoItemInfo radio = Item("deco_radio");
@@ -99,7 +99,7 @@ public class DecoTests {
 	public void BoughtAndSeenDecorationsSurviveARestartAndOldSavesLoad() {
 		Example.Start(m_Save);
 		Assert.Equal(4, DecoShop.GetNumNewItems());
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		SaveData.AddCoins(50);
 		Open();
 		Buy("deco_bench", PopupRetval.yes);

@@ -26,7 +26,7 @@ public class MinigameTests {
 		Example.inventory.OnButton(Example.inventory.btnStroke);
 		Assert.Equal(MinigameType.none, MinigameManager.activeMinigame);
 
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		AnimalBox pen = Example.pens[AnimalType.Dog];
 		Animal dog = pen.animal;
 		Assert.True(Example.RunUntil(() => Example.inventory.btnStroke.gameObject.activeSelf && CamControl.IsAtTarget()));
@@ -84,25 +84,25 @@ public class MinigameTests {
 	[Fact]
 	public void ABallDroppedOutdoorsIsFetchedByTheClosestAnimal() {
 		Example.Start(m_Save);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		AnimalBox pen = Example.pens[AnimalType.Dog];
 		Animal dog = pen.animal;
 		Example.Tap(pen.GetComponentInChildren<Door>().gameObject);
 		Assert.True(pen.IsDoorOpen());
 
 		GameObject area = Example.objects["OutdoorArea"];
-		CareTests.Enter(area);
+		Player.Enter(area);
 		Assert.Equal(UIStateID.play, UISystem.currentState.id);
 		Item[] slots = Example.Get<Item[]>(Example.inventory, "slots");
 		Assert.Same(pen.animalDefinition.FindItemOfTargetType(AnimalTargetType.Play), slots[0].definition);
 		Assert.True(slots.Take(Inventory.numSlots - 1).Skip(1).All(s => s == null));
 
 		Vector3 drop = area.transform.position + new Vector3(-2f, 0f, 0f);
-		CareTests.Drop(0, drop);
+		Player.Drop(0, drop);
 		Assert.Equal(MinigameType.PlayOutdoor, MinigameManager.activeMinigame);
 		Vector3 point = SceneInput.hitInfo.point;
 		GameObject game = MinigameManager.GetActiveGame();
-		CareTests.Drop(0, drop + Vector3.right);
+		Player.Drop(0, drop + Vector3.right);
 		Assert.Same(game, MinigameManager.GetActiveGame());
 		Host.Step();
 		Transform ball = game.GetComponent<DogPlayMinigame>().ball.transform;

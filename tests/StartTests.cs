@@ -10,14 +10,6 @@ using Xunit;
 public class StartTests {
 	private readonly string m_Save = Example.TempDir();
 
-	private static void FinishTutorial() {
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
-	}
-
-	private static bool Playing(ESound sound) {
-		return SoundPlayer.Instance.GetComponentsInChildren<AudioSource>().Any(s => s.clip.name == sound.ToString() && s.isPlaying);
-	}
-
 	[Fact]
 	public void StartLaysTheSaveIntoTheSceneAndStopLeavesTheGame() {
 		bool started = false;
@@ -49,7 +41,7 @@ public class StartTests {
 		Func<bool> newsShown = () => Example.ui.popups.First(p => p.type == PopupType.news).root.activeSelf;
 		Example.Start(m_Save);
 		Assert.False(newsShown());
-		FinishTutorial();
+		Player.FinishTutorial();
 		Host.Quit();
 
 		Example.Start(m_Save);
@@ -63,7 +55,7 @@ public class StartTests {
 	[Fact]
 	public void QuittingWhileIngameSavesAndTheNextStartAppliesIt() {
 		Example.Start(m_Save);
-		FinishTutorial();
+		Player.FinishTutorial();
 		Animal dog = Example.pens[AnimalType.Dog].animal;
 		dog.props.name = "Bruno";
 		dog.props.properties.weight = 7;
@@ -121,7 +113,7 @@ public class StartTests {
 	[Fact]
 	public void UIStatesShowTheirGroupsAndPopupsCallBack() {
 		Example.Start(m_Save);
-		FinishTutorial();
+		Player.FinishTutorial();
 		UISystem.SetState(UIStateID.box, UIStateStyle.standard);
 		Assert.True(Example.inventory.active);
 		Assert.False(Example.clipboard.active);
@@ -162,7 +154,7 @@ public class StartTests {
 		Example.Start(m_Save);
 		SoundHandle handle = SoundPlayer.Instance.Play(ESound.click, new Vector3(1f, 2f, 3f));
 		Assert.True(handle.isPlaying);
-		Assert.True(Playing(ESound.click));
+		Assert.True(Player.Playing(ESound.click));
 		handle.SetVolume(3f);
 		AudioSource source = SoundPlayer.Instance.GetComponentsInChildren<AudioSource>().First(s => s.clip.name == "click");
 		Assert.Equal(1f, source.volume);
@@ -176,16 +168,16 @@ public class StartTests {
 		Assert.False(handle.isPlaying);
 
 		Store.IngameStoreUI.OnClickSound();
-		Assert.True(Playing(ESound.btn_confirm_01));
+		Assert.True(Player.Playing(ESound.btn_confirm_01));
 		reused.Stop(SoundStopMode.AsAuthored);
 		Host.Run(60);
 		CrossPromo.CrossPromo.onButtonClick();
-		Assert.True(Playing(ESound.btn_confirm_01));
+		Assert.True(Player.Playing(ESound.btn_confirm_01));
 
 		Options.playSounds = false;
 		Host.Run(90);
 		Assert.False(SoundPlayer.Instance.Play(ESound.decoBuy).isPlaying);
-		Assert.False(Playing(ESound.decoBuy));
+		Assert.False(Player.Playing(ESound.decoBuy));
 	}
 
 	[Fact]
@@ -221,7 +213,7 @@ public class StartTests {
 		Assert.False(tutorial.IsClickTargetAllowed(cat));
 		Assert.False(ended);
 
-		FinishTutorial();
+		Player.FinishTutorial();
 		Assert.True(ended);
 		Assert.Equal(2, SaveData.currentData.tutorialQuestId);
 		Assert.True(tutorial.IsClickTargetAllowed(cat) && tutorial.IsItemTypeAllowed(AnimalTargetType.Clean) && tutorial.CanLeaveBox() && tutorial.CanDropOnShelf);

@@ -15,11 +15,6 @@ public class StoreTests {
 	private const AnimalType Rabbit = AnimalType.Rabbit;
 	private static List<IngameStoreEntry> Entries { get { return Example.Get<List<IngameStoreEntry>>(UI, "listEntries"); } }
 
-	private static void Play(string save) {
-		Example.Start(save);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
-	}
-
 	private static IngameStoreEntry Entry(string id) {
 		return Entries.First(e => e.id == id);
 	}
@@ -45,7 +40,7 @@ public class StoreTests {
 
 	[Fact]
 	public void TheStoreOpensOnItsCategoryAndShowsTheSelectedProduct() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		IngameStore.SetNewItemCount(2);
 		IngameStoreUI.Show();
 		Assert.True(IngameStoreUI.show && Entry("animal_rabbit").highlight.activeSelf && !Selection.countdown.activeSelf);
@@ -73,7 +68,7 @@ public class StoreTests {
 
 	[Fact]
 	public void BuyingWithCoinsAsksTakesTheCoinsAndHandsTheProductOn() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		SaveData.AddCoins(200 - SaveData.coins);
 		IngameStoreUI.Show();
 		Selection.OnBuy(true);
@@ -111,7 +106,7 @@ public class StoreTests {
 		Assert.Equal(new[] { true, false, false }, Buttons());
 		Host.Quit();
 
-		Play(m_Save);
+		Player.Play(m_Save);
 		Assert.Equal(new[] { "fullVersionUpgrade", "adsFree", "animal_rabbit" }, IngameStore.GetPurchasedIAPs());
 		Assert.True(SpecialIapHandler.fullVersionActive && SpecialIapHandler.adsDisabled);
 		Assert.NotNull(Pen.animal);
@@ -121,7 +116,7 @@ public class StoreTests {
 
 	[Fact]
 	public void BuyingWithMoneyUnpaidGrantsNothingAndRestoreRestoresNothing() {
-		Play(m_Save);
+		Player.Play(m_Save);
 		int coins = SaveData.coins;
 		IngameStoreUI.Show();
 		Selection.OnBuy(false);
@@ -142,7 +137,7 @@ public class StoreTests {
 		Example.Start(m_Save);
 		AnimalFactory factory = Example.factory;
 		Assert.False(Game.CheckAnimalType(Rabbit) || IngameStoreUI.show);
-		Assert.True(Example.RunUntil(() => !Example.tutorial.IsActive));
+		Player.FinishTutorial();
 		Assert.False(factory.IsTypeAllowed(Rabbit) || factory.HasPurchasedPremiumType(Rabbit));
 		Assert.True(factory.IsPremiumType(Rabbit));
 		Assert.Equal(new[] { AnimalType.Dog, AnimalType.Cat }, factory.GetAllowedAnimalTypes());

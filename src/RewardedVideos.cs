@@ -1,11 +1,13 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// The two rewarded videos: the helper cleans every pen, the doctor heals the animals. The reward
 /// reaches the game through the callback handed to IronSourceWrapper.ShowVideo, so the placement
-/// name only tells the ad service which video is shown.
+/// name only tells the ad service which video is shown. A component of the scene, so that the video
+/// buttons can call it; the events that the game subscribes to are static.
 /// </summary>
-public static class RewardedVideos
+public class RewardedVideos : MonoBehaviour
 {
     public const string helperPlacement = "HelperVideo";
     public const string doctorPlacement = "DoctorVideo";
@@ -13,12 +15,12 @@ public static class RewardedVideos
     public static Action onHelperVideoShown = () => { };
     public static Action onDoctorVideoShown = () => { };
 
-    public static void ShowHelperVideo()
+    public void ShowHelperVideo()
     {
         IronSourceWrapper.ShowVideo(OnHelperVideoRewarded, helperPlacement);
     }
 
-    public static void ShowDoctorVideo()
+    public void ShowDoctorVideo()
     {
         IronSourceWrapper.ShowVideo(OnDoctorVideoRewarded, doctorPlacement);
     }

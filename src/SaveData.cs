@@ -101,6 +101,8 @@ public class SaveData {
 			// Ids handed out later must not repeat a saved one.
 			if(animal != null) {
 				factory.maxAnimalId = Mathf.Max(factory.maxAnimalId, animal.props.id + 1);
+				// The pen's label was made before the saved name was set.
+				animal.GetBox().UpdateName();
 			}
 		}
 		DecoShop.SetSaveData(decoData, oldDecoData);

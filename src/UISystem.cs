@@ -186,6 +186,13 @@ public class UISystem : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// For buttons that open a state (e.g. "decoShop"); the state's own style is used.
+	/// </summary>
+	public void OnButton(string _stateId) {
+		SetState((UIStateID)Enum.Parse(typeof(UIStateID), _stateId));
+	}
+
 	private UIState GetState(UIStateID _id) {
 		for(int i = 0; i < m_States.Count; i++) {
 			if(m_States[i].id == _id) {

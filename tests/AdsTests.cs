@@ -8,6 +8,9 @@ using Xunit;
 public class AdsTests {
 	private readonly string m_Save = Example.TempDir();
 
+	/// <summary>The component that the video buttons call.</summary>
+	private static RewardedVideos Videos { get { return Example.objects["RewardedVideos"].GetComponent<RewardedVideos>(); } }
+
 	private static void BuyWithMoney(string id) {
 		IngameStoreUI ui = Example.objects["Store"].GetComponent<IngameStoreUI>();
 		IngameStoreUI.Show(id);
@@ -58,7 +61,7 @@ public class AdsTests {
 		int attitude = dog.animal.props.properties.attitude;
 		AudioSource audio = Example.game.GetComponent<AudioSource>();
 
-		RewardedVideos.ShowHelperVideo();
+		Videos.ShowHelperVideo();
 		Assert.Equal(new[] { RewardedVideos.helperPlacement }, IronSource.Agent.rewardedVideosShown);
 		Assert.Equal(0, dirt.fill);
 		Host.Step();
@@ -71,7 +74,7 @@ public class AdsTests {
 		Host.Run(90);
 		Options.playSounds = false;
 		dirt.fill = 0;
-		RewardedVideos.ShowHelperVideo();
+		Videos.ShowHelperVideo();
 		Host.Step();
 		Assert.Equal(1, dirt.fill);
 		Assert.False(audio.isPlaying);
@@ -86,7 +89,7 @@ public class AdsTests {
 		cat.properties.health = 3;
 		dog.checkedToday = cat.checkedToday = false;
 
-		RewardedVideos.ShowDoctorVideo();
+		Videos.ShowDoctorVideo();
 		Assert.Equal(new[] { RewardedVideos.doctorPlacement }, IronSource.Agent.rewardedVideosShown);
 		Host.Step();
 		Assert.Equal(Properties.healthChecked, dog.properties.health);
@@ -98,7 +101,7 @@ public class AdsTests {
 		Assert.Same(cat, Game.GetCurrentAnimal().props);
 		cat.properties.health = -2;
 		int weight = cat.properties.weight;
-		RewardedVideos.ShowDoctorVideo();
+		Videos.ShowDoctorVideo();
 		Host.Step();
 		Assert.Equal(Properties.healthChecked, cat.properties.health);
 		Assert.Equal(weight, cat.properties.weight);

@@ -12,7 +12,7 @@ public class DecoTests {
 	}
 
 	private static void Open() {
-		UISystem.SetState(UIStateID.decoShop, UIStateStyle.additive);
+		Example.ui.OnButton("decoShop");
 	}
 
 	private static void Buy(string id, PopupRetval answer) {

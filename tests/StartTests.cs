@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Renvefen.Framework;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StartTests {
@@ -72,6 +73,7 @@ public class StartTests {
 		Animal loaded = Example.pens[AnimalType.Dog].animal;
 		Assert.Equal(ids, Example.factory.animals.Select(a => a.props.id).ToArray());
 		Assert.Equal("Bruno", loaded.props.name);
+		Assert.Contains("Bruno", Example.objects["Names"].GetComponentsInChildren<Text>().Select(t => t.text));
 		Assert.Equal(7, loaded.props.properties.weight);
 		Assert.Equal(1, Example.pens[AnimalType.Dog].GetTargetByType(AnimalTargetType.Food).fill);
 		Assert.Equal(25, SaveData.coins);

@@ -99,9 +99,13 @@ public class StoreTests {
 		Assert.True(Entry("animal_rabbit").bought.activeSelf);
 
 		Pick("coins_500");
+		Selection.OnBuy(true);
+		Popup.OnClick("yes");
+		Assert.Equal(0, SaveData.coins);
 		Billing.MarkPaid("coins_500");
 		Selection.OnBuy(false);
 		Assert.Equal(500, SaveData.coins);
+		Assert.Equal("500", UI.textCoins.text);
 		Assert.Equal(new[] { "coins_500" }, Facebook.FB.loggedPurchases);
 		Assert.Equal(new[] { true, false, false }, Buttons());
 		Host.Quit();

@@ -101,8 +101,9 @@ namespace Store
 
 
         /// <summary>
-        /// With coins the price is taken from SaveData at once; otherwise the billing is asked and
-        /// the product is granted only when it answers paid.
+        /// With coins the price is taken from SaveData at once, and a product without a coin price
+        /// is refused; otherwise the billing is asked and the product is granted only when it
+        /// answers paid.
         /// </summary>
         public static void OnBuy(string _id, bool _withCoins)
         {
@@ -116,6 +117,12 @@ namespace Store
 
             if (_withCoins)
             {
+                if (item.coins <= 0)
+                {
+                    Debug.Log("IngameStore: " + _id + " cannot be bought with coins");
+                    return;
+                }
+
                 if (SaveData.coins < item.coins)
                 {
                     Debug.Log("IngameStore: not enough coins for " + _id);

@@ -72,6 +72,7 @@ namespace Store
 
 
             if (instance.textCoins != null) instance.textCoins.text = IngameStore.coins.ToString();
+            SaveData.OnCoinsUpdated += OnCoinsUpdate;
         }
 
 

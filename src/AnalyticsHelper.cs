@@ -14,13 +14,10 @@ public static class AnalyticsHelper
         });
     }
 
-    /// <summary>
-    /// The animal may be null: an outdoor game starts at a drop point and finds its animal later.
-    /// </summary>
     public static void TrackPetToys(Animal _animal, string _item, string _place)
     {
         AnalyticsService.LogEvent("pet_toys", new Dictionary<string, object> {
-            { "animal", _animal != null ? _animal.props.properties.animalType.ToString() : AnimalType.None.ToString() },
+            { "animal", _animal.props.properties.animalType.ToString() },
             { "item", _item },
             { "place", _place }
         });

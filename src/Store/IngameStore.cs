@@ -50,7 +50,7 @@ namespace Store
 
         /// <summary>
         /// Rebuilds the store list from the products and tells SpecialIapHandler of every kept
-        /// purchase. With _unlockContent each kept animal or bundle is unlocked again as well.
+        /// purchase.
         /// </summary>
         public static void NotifyIAPs(bool _unlockContent)
         {
@@ -60,8 +60,6 @@ namespace Store
             foreach (string id in GetPurchasedIAPs())
             {
                 SpecialIapHandler.SetIap(id);
-
-                if (_unlockContent && GetItem(id) != null) OnUnlockContent(id);
             }
 
             foreach (IapItem item in instance.items)
@@ -149,8 +147,7 @@ namespace Store
 
         /// <summary>
         /// Refreshes the bundle entries: a bundle whose offer has ended leaves the list, the others
-        /// show their bought state and offer timer. Returns whether _id is a bundle in the list;
-        /// with _select that bundle is also selected.
+        /// show their bought state and offer timer. Returns whether _id is a bundle in the list.
         /// </summary>
         public static bool UpdateBundles(string _id, bool _select)
         {
@@ -174,8 +171,6 @@ namespace Store
 
                 if (item.id == _id) isBundle = true;
             }
-
-            if (isBundle && _select) IngameStoreUI.SetSelection(_id, false);
 
             return isBundle;
         }

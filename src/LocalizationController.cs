@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 /// <summary>
-/// Texts by key from Localization.txt (embedded in the assembly): lines KEY=text, lines starting
+/// Texts by key from the text asset Resources/Localization.txt: lines KEY=text, lines starting
 /// with # are comments. An unknown key comes back as itself.
 /// </summary>
 public class LocalizationController {
-	private const string resourceName = "Localization.txt";
+	private const string resourceName = "Localization";
 
 	private static LocalizationController instance;
 
@@ -22,8 +23,8 @@ public class LocalizationController {
 	}
 
 	private LocalizationController() {
-		using(Stream stream = typeof(LocalizationController).Assembly.GetManifestResourceStream(resourceName))
-		using(StreamReader reader = new StreamReader(stream)) {
+		TextAsset asset = Resources.Load<TextAsset>(resourceName);
+		using(StringReader reader = new StringReader(asset.text)) {
 			string line;
 			while((line = reader.ReadLine()) != null) {
 				if(line.StartsWith("#")) {

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +8,6 @@ using UnityEngine;
 [System.Serializable]
 public class SaveData {
 	private const string fileName = "savegame.json";
-	private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
 	public static System.Action<int> OnCoinsUpdated = _ => {};
 
@@ -64,7 +62,7 @@ public class SaveData {
 	/// </summary>
 	public static void Load() {
 		if(File.Exists(filePath)) {
-			m_CurrentData = JsonSerializer.Deserialize<SaveData>(File.ReadAllText(filePath), jsonOptions);
+			m_CurrentData = JsonUtility.FromJson<SaveData>(File.ReadAllText(filePath));
 		} else {
 			m_CurrentData = new SaveData();
 		}
@@ -87,7 +85,7 @@ public class SaveData {
 		data.dirtBucketInInventory = Inventory.GetSaveData();
 		data.day = Game.dayCycle.day;
 
-		File.WriteAllText(filePath, JsonSerializer.Serialize(data, jsonOptions));
+		File.WriteAllText(filePath, JsonUtility.ToJson(data));
 	}
 
 	/// <summary>

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine: JsonUtility (public fields to and from JSON, through System.Text.Json)
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class JsonUtility
+	{
+		static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { IncludeFields = true };
+
+		public static string ToJson(object obj)
+		{
+			return JsonSerializer.Serialize(obj, obj.GetType(), s_Options);
+		}
+
+		public static T FromJson<T>(string json)
+		{
+			return JsonSerializer.Deserialize<T>(json, s_Options);
+		}
+	}
+}

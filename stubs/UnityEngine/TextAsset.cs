@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: TextAsset (a text file loaded through Resources.Load)
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public TextAsset(string text)
+		{
+			this.text = text;
+		}
+
+		public string text { get; }
+	}
+}

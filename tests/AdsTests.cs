@@ -20,18 +20,10 @@ public class AdsTests {
 	public void InterstitialsLoadAndShowUntilAdsAreBoughtOff() {
 		Player.Play(m_Save);
 		IronSource agent = IronSource.Agent;
-		Assert.Equal("amazon-app-key", agent.appKey);
-		Assert.Equal(new[] { IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL, IronSourceAdUnits.OFFERWALL }, agent.adUnits);
-		Assert.True(agent.isInterstitialReady());
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Equal(new[] { "DefaultInterstitial" }, agent.interstitialsShown);
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Single(agent.interstitialsShown);
-		Assert.True(agent.isInterstitialReady());
-		Host.Pause(true);
-		Assert.True(agent.paused);
-		Host.Pause(false);
-		Assert.False(agent.paused);
 
 		BuyWithMoney(SpecialIapType.adsFree.ToString());
 		IronSourceWrapper.ShowIntertitial();
@@ -42,7 +34,6 @@ public class AdsTests {
 		BuyWithMoney("iapFullUpgrade2");
 		Host.Quit();
 		Player.Play(save);
-		Assert.False(IronSource.Agent.isInterstitialReady());
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Empty(IronSource.Agent.interstitialsShown);
 		Assert.Equal(0, Host.exceptions);

@@ -12,9 +12,6 @@ public class IronSource
 
     public static IronSource Agent { get { return s_Agent; } }
 
-    public string appKey { get; private set; }
-    public string[] adUnits { get; private set; }
-    public bool paused { get; private set; }
     public readonly List<string> interstitialsShown = new List<string>();
     public readonly List<string> rewardedVideosShown = new List<string>();
 
@@ -23,8 +20,6 @@ public class IronSource
 
     public void init(string _appKey, params string[] _adUnits)
     {
-        appKey = _appKey;
-        adUnits = _adUnits;
         m_Pending.Enqueue(() => IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true));
     }
 
@@ -34,7 +29,6 @@ public class IronSource
 
     public void onApplicationPause(bool _isPaused)
     {
-        paused = _isPaused;
     }
 
     public bool isInterstitialReady()

@@ -23,16 +23,7 @@ namespace UnityEngine
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-			GameObject sourceRoot = original is GameObject g ? g : original is Component c ? c.m_GameObject : null;
-			if (sourceRoot == null)
-			{
-				var copy = (Object)CreateInstance(original.GetType());
-				map[original] = copy;
-				CopyFields(original, copy, original.GetType(), map, 0);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
-
+			GameObject sourceRoot = original is GameObject g ? g : ((Component)original).m_GameObject;
 			var components = new List<Component>();
 			GameObject root = CloneObject(sourceRoot, map, components);
 			root.name = sourceRoot.name + "(Clone)";
@@ -91,8 +82,7 @@ namespace UnityEngine
 		/// <summary>The engine's own bookkeeping classes: their fields are never copied this way.</summary>
 		static bool IsBase(Type t)
 		{
-			return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)
-				|| t == typeof(ScriptableObject) || typeof(Transform).IsAssignableFrom(t);
+			return t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || typeof(Transform).IsAssignableFrom(t);
 		}
 
 		static void CopyFields(object source, object target, Type type, Dictionary<Object, Object> map, int depth)

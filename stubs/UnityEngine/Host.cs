@@ -361,63 +361,39 @@ namespace UnityEngine
 		/// <summary>Runs the coroutine to its next yield and records what it waits for.</summary>
 		static void Advance(Coroutine co)
 		{
-			while (true)
+			bool more;
+			try
 			{
-				bool more;
-				try
-				{
-					more = co.m_Routine.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Report(e);
-					more = false;
-				}
-				if (co.m_Done) return;
-				if (!more)
-				{
-					co.m_Done = true;
-					s_Coroutines.Remove(co);
-					Coroutine waiter = co.m_Waiter;
-					if (waiter != null && !waiter.m_Done && waiter.m_Wait == Coroutine.Wait.Routine && waiter.m_Awaited == co)
-						Advance(waiter);
-					return;
-				}
-				object y = co.m_Routine.Current;
-				if (y is WaitForSeconds ws)
-				{
-					co.m_Wait = Coroutine.Wait.Seconds;
-					co.m_ResumeFrame = Time.frameCount + 1;
-					co.m_ResumeTime = Time.s_Time + ws.m_Seconds;
-				}
-				else if (y is WaitForEndOfFrame)
-				{
-					co.m_Wait = Coroutine.Wait.EndOfFrame;
-					co.m_ResumeFrame = s_InStep && !s_InEndOfFrame ? Time.frameCount : Time.frameCount + 1;
-				}
-				else if (y is Coroutine awaited)
-				{
-					if (awaited.m_Done) continue;
-					co.m_Wait = Coroutine.Wait.Routine;
-					co.m_Awaited = awaited;
-					awaited.m_Waiter = co;
-				}
-				else if (y is IEnumerator nested)
-				{
-					var child = new Coroutine(co.m_Owner, nested);
-					s_Coroutines.Add(child);
-					co.m_Wait = Coroutine.Wait.Routine;
-					co.m_Awaited = child;
-					child.m_Waiter = co;
-					Advance(child);
-					return;
-				}
-				else
-				{
-					co.m_Wait = Coroutine.Wait.NextFrame;
-					co.m_ResumeFrame = Time.frameCount + 1;
-				}
+				more = co.m_Routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Report(e);
+				more = false;
+			}
+			if (co.m_Done) return;
+			if (!more)
+			{
+				co.m_Done = true;
+				s_Coroutines.Remove(co);
 				return;
+			}
+			object y = co.m_Routine.Current;
+			if (y is WaitForSeconds ws)
+			{
+				co.m_Wait = Coroutine.Wait.Seconds;
+				co.m_ResumeFrame = Time.frameCount + 1;
+				co.m_ResumeTime = Time.s_Time + ws.m_Seconds;
+			}
+			else if (y is WaitForEndOfFrame)
+			{
+				co.m_Wait = Coroutine.Wait.EndOfFrame;
+				co.m_ResumeFrame = s_InStep && !s_InEndOfFrame ? Time.frameCount : Time.frameCount + 1;
+			}
+			else
+			{
+				co.m_Wait = Coroutine.Wait.NextFrame;
+				co.m_ResumeFrame = Time.frameCount + 1;
 			}
 		}
 

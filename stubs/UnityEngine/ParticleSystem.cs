@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: ParticleSystem (play state, emitted count and emission rate kept; nothing simulates)
+// Stand-in for the Unity engine: ParticleSystem (play state and emission rate kept; nothing simulates)
 using System;
 
 namespace UnityEngine
@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		private float m_RateOverTime = 10f;
 		[NonSerialized] private bool m_Playing;
-		[NonSerialized] private int m_Count;
 
 		public bool isPlaying
 		{
@@ -24,14 +23,9 @@ namespace UnityEngine
 
 		public void Stop() { m_Playing = false; }
 
-		public int particleCount
-		{
-			get { return m_Count; }
-		}
+		public void Clear() { }
 
-		public void Clear() { m_Count = 0; }
-
-		public void Emit(int count) { m_Count += count; }
+		public void Emit(int count) { }
 
 		/// <summary>A view of the system's emission settings: setting through a copy changes the system.</summary>
 		public struct EmissionModule

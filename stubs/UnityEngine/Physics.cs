@@ -31,9 +31,9 @@ namespace UnityEngine
 	{
 		/// <summary>
 		/// Nearest enabled BoxCollider on an active scene object whose world box the ray enters:
-		/// centred at position + center (scaled), size scaled by lossyScale, rotation ignored.
+		/// centred at position, size scaled by lossyScale, rotation ignored.
 		/// </summary>
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = default(RaycastHit);
 			bool found = false;
@@ -44,10 +44,9 @@ namespace UnityEngine
 				{
 					if (!(c is BoxCollider box) || !box.enabled) continue;
 					Vector3 scale = go.transform.lossyScale;
-					Vector3 center = go.transform.position + Vector3.Scale(box.center, scale);
+					Vector3 center = go.transform.position;
 					Vector3 half = Vector3.Scale(box.size, new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z))) * 0.5f;
-					if (Intersect(ray, center - half, center + half, out float distance) && distance <= maxDistance
-						&& (!found || distance < hitInfo.distance))
+					if (Intersect(ray, center - half, center + half, out float distance) && (!found || distance < hitInfo.distance))
 					{
 						found = true;
 						hitInfo = new RaycastHit { collider = box, distance = distance, point = ray.GetPoint(distance) };

@@ -106,19 +106,12 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
 		}
 
-		/// <summary>A direct child by name, or a path of names separated by '/'.</summary>
+		/// <summary>A direct child by name.</summary>
 		public Transform Find(string n)
 		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform found = null;
-				foreach (Transform child in t.m_Children)
-					if (child.name == part) { found = child; break; }
-				if (found == null) return null;
-				t = found;
-			}
-			return t;
+			foreach (Transform child in m_Children)
+				if (child.name == n) return child;
+			return null;
 		}
 
 		void SetSiblingIndex(int index)

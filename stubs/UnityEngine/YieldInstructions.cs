@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>A running coroutine; Host advances it each frame.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum Wait { NextFrame, Seconds, EndOfFrame, Routine }
+		internal enum Wait { NextFrame, Seconds, EndOfFrame }
 
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly IEnumerator m_Routine;
@@ -18,8 +18,6 @@ namespace UnityEngine
 		internal Wait m_Wait;
 		internal int m_ResumeFrame;
 		internal double m_ResumeTime;
-		internal Coroutine m_Awaited;
-		internal Coroutine m_Waiter;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{

@@ -25,12 +25,15 @@ public class AdsTests {
 		IronSource agent = IronSource.Agent;
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Equal(new[] { "DefaultInterstitial" }, agent.interstitialsShown);
+		// None is ready after a show: this call loads the next one, which the next call shows.
 		IronSourceWrapper.ShowIntertitial();
 		Assert.Single(agent.interstitialsShown);
+		IronSourceWrapper.ShowIntertitial();
+		Assert.Equal(2, agent.interstitialsShown.Count);
 
 		BuyWithMoney(SpecialIapType.adsFree.ToString());
 		IronSourceWrapper.ShowIntertitial();
-		Assert.Single(agent.interstitialsShown);
+		Assert.Equal(2, agent.interstitialsShown.Count);
 
 		string save = Example.TempDir();
 		Player.Play(save);

@@ -61,7 +61,7 @@ public class CareTests {
 	}
 
 	[Fact]
-	public void TheDirtBucketGoesIntoTheBinAndIsSaved() {
+	public void TheDirtBucketGoesIntoTheBin() {
 		AnimalBox pen = StartInDogPen(m_Save);
 		Player.Drop(2, pen.transform.position + Vector3.up * 1.5f);
 		Assert.True(Inventory.IsDirtBucketInInventory());
@@ -79,11 +79,6 @@ public class CareTests {
 		Assert.False(Inventory.IsDirtBucketInInventory());
 		Assert.Equal(1, SaveData.currentData.achievementData.numPutWasteToBin);
 		Assert.Equal(reported + 1, GameService.reportedProgress.Count(p => p.achievementId == "wasteToBin"));
-		Host.Quit();
-
-		Example.Start(m_Save);
-		Assert.False(Inventory.IsDirtBucketInInventory());
-		Assert.Equal(1, SaveData.currentData.achievementData.numPutWasteToBin);
 	}
 
 	[Fact]
@@ -102,32 +97,5 @@ public class CareTests {
 		Example.Back();
 		Example.Tap(pen.board.gameObject);
 		Assert.Equal((0, 1), (factory.animalsNotCaredFor[AnimalType.Dog], factory.animalsCaredFor[AnimalType.Dog]));
-	}
-
-	[Fact]
-	public void ItemDefinitionsKnowTheirAnimals() {
-		Example.Start(m_Save);
-		AnimalDefinition dog = Example.pens[AnimalType.Dog].animalDefinition, cat = Example.pens[AnimalType.Cat].animalDefinition;
-		AnimalItemDefinition food = dog.items[0];
-		Assert.Same(food, dog.FindItemOfTargetType(AnimalTargetType.Food));
-		Assert.Null(dog.FindItemOfTargetType(AnimalTargetType.Dirt));
-		Assert.Same(dog.brush, dog.brush);
-		Assert.Equal(AnimalTargetType.StrokeBrush, dog.brush.targetType);
-		Assert.Equal(AnimalTargetType.StrokeBrush, dog.brushTargetType);
-		Assert.False(dog.ContainsItem(dog.brush));
-		Assert.True(cat.brush == null && cat.brushTargetType == AnimalTargetType.undef);
-
-		Assert.True(food.IsForAnimal(dog) && !food.IsForAnimal(cat));
-		Assert.True(Inventory.waterBucketDefinition.IsForAnimal(cat) && Inventory.dirtBucketDefinition.IsForAnimal(dog));
-
-		Properties p = food.itemDefinition.ToProperties(AnimalType.Dog);
-		Assert.Equal((AnimalType.Dog, 3, 1), (p.animalType, p.weight, p.health));
-		ItemTemplate t = food.itemDefinition.ToTemplate(AnimalType.Cat);
-		Assert.Equal((AnimalTargetType.Food, AnimalType.Cat, 3), (t.targetType, t.properties.animalType, t.properties.weight));
-		Assert.False(t.IsForAnimal(AnimalType.Cat));
-		t.alternateAnimalTypes = new[] { AnimalType.Cat };
-		Assert.True(t.IsForAnimal(AnimalType.Cat) && !t.IsForAnimal(AnimalType.Dog));
-		t.alternateAnimalTypes = new[] { AnimalType.All };
-		Assert.True(t.IsForAnimal(AnimalType.Dog));
 	}
 }

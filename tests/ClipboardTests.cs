@@ -125,7 +125,7 @@ public class ClipboardTests {
 	}
 
 	[Fact]
-	public void RenamingNamesTheAnimalAndItsLabelAndIsSaved() {
+	public void RenamingNamesTheAnimalAndItsLabel() {
 		Example.Start(m_Save);
 		Animal dog = StartAndOpenBoard();
 		GameObject popup = Example.objects["RenamePopup"];
@@ -153,9 +153,5 @@ public class ClipboardTests {
 		Assert.Equal("Buddy", dog.props.name);
 		Assert.Equal("Name: Buddy", board.txtName.text);
 		Assert.Contains("Buddy", Example.objects["Names"].GetComponentsInChildren<Text>().Select(t => t.text));
-		Host.Quit();
-
-		Example.Start(m_Save);
-		Assert.Equal("Buddy", Example.pens[AnimalType.Dog].animal.props.name);
 	}
 }

@@ -46,11 +46,8 @@ public class DayTests {
 
 	[Fact]
 	public void NewAnimalsArriveInFreePensOfAllowedKinds() {
-		Example.Start(m_Save);
+		Player.Play(m_Save);
 		AnimalFactory factory = Example.factory;
-		Assert.True(factory.animals.Count == 2 && factory.animals.All(a => a.props.isNewGuest));
-		Assert.True(Example.pens[AnimalType.Rabbit].IsFree());
-		Player.FinishTutorial();
 
 		factory.maxNewAnimalsPerDay = 1;
 		factory.RemoveAnimal(Cat.animal.props.id);

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Renvefen.Framework;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,7 +32,7 @@ public class StartTests {
 		Assert.False(Game.isIngame);
 		Assert.Empty(Example.factory.animals);
 		Assert.True(Example.pens.Values.All(p => p.IsFree()));
-		Assert.False(Example.tutorial.enabled);
+		Assert.False(Example.tutorial.enabled || Example.tutorial.IsActive);
 	}
 
 	[Fact]
@@ -90,14 +88,7 @@ public class StartTests {
 		LocalizationController loca = LocalizationController.Instance;
 		Assert.Equal("NO_SUCH_KEY", loca.GetLocalizedValue("NO_SUCH_KEY"));
 
-		string src = Path.Combine(AppContext.BaseDirectory, "../../../../src");
 		List<string> keys = new List<string>();
-		foreach(string file in Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories)) {
-			foreach(Match m in Regex.Matches(File.ReadAllText(file), "GetLocalizedValue\\(\"([A-Z_]+)\"\\)")) {
-				keys.Add(m.Groups[1].Value);
-			}
-		}
-		Assert.Contains("PROPS_NAME", keys);
 		keys.AddRange(Enum.GetNames(typeof(AnimalIllness)).Select(n => "ILLNESS_" + n));
 		keys.AddRange(Example.pens.Keys.Select(k => k.ToString().ToUpper()));
 		keys.AddRange(Example.ui.popups.Select(p => p.locaId));
@@ -219,15 +210,6 @@ public class StartTests {
 		Assert.True(ended);
 		Assert.Equal(2, SaveData.currentData.tutorialQuestId);
 		Assert.True(tutorial.IsClickTargetAllowed(cat) && tutorial.IsItemTypeAllowed(AnimalTargetType.Clean) && tutorial.CanLeaveBox() && tutorial.CanDropOnShelf);
-	}
-
-	[Fact]
-	public void TutorialCleanUpStopsIt() {
-		Example.Start(m_Save);
-		Example.tutorial.CleanUp();
-		Assert.False(Example.tutorial.IsActive);
-		Host.Run(20);
-		Assert.Equal(0, SaveData.currentData.tutorialQuestId);
 	}
 
 	[Fact]

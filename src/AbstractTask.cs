@@ -42,7 +42,7 @@ public abstract class AbstractTask : MonoBehaviour
         _elapsedStateTime = 0;
         _enterStateTime = Time.time;
         _elapsedStateUnscaledTime = 0f;
-        _enterStateUnscaledTime = Time.time;
+        _enterStateUnscaledTime = Time.unscaledTime;
 
         OnEnter();
     }

@@ -414,13 +414,14 @@ public class AnimalBox : ClickTarget {
     }
 
     /// <summary>
-    /// Unsubscribes exactly what OnCamAtTarget subscribed and saves the game on every exit from a
-    /// pen.
+    /// Unsubscribes what OnEnter and OnCamAtTarget subscribed and saves the game on every exit from
+    /// a pen.
     /// </summary>
     public void OnLeave() {
 
         OcclusionManager.SetOcclusion(false);
 
+        CamControl.onTransitionFinished -= OnCamAtTarget;
         SceneInput.onSwipe -= OnSwipe;
         SceneInput.onTap -= OnTap;
         Inventory.onLeave -= OnLeave;

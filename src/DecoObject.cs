@@ -97,8 +97,7 @@ public class DecoObject : MonoBehaviour {
 	}
 
 	public IEnumerator StopParticles() {
-		// particles is used without a null check, so this needs the decoParticles child.
-		if (!particles.isPlaying) {
+		if (particles == null || !particles.isPlaying) {
 			yield break;
 		}
 

@@ -90,9 +90,9 @@ public class DecoShop : UIGroup {
 		// adapt scrollRect to number of items
 		GridLayoutGroup mGrid = instance.GetComponentInChildren<GridLayoutGroup>(true);
 		RectTransform mRect = mGrid.GetComponent<RectTransform>();
-		// The grid assumes three columns. For example, 7 items give 3 rows, so the height is the
-		// padding plus 3 cells plus 2 spacings.
-		int numRows = Mathf.CeilToInt(instance.items.Length / 3.0f);
+		// The grid assumes three columns. For example, 7 items for sale give 3 rows, so the height
+		// is the padding plus 3 cells plus 2 spacings.
+		int numRows = Mathf.CeilToInt(System.Array.FindAll(instance.items, x => x.Sellable).Length / 3.0f);
 
 		float cHeight = mGrid.padding.top + mGrid.padding.bottom  + numRows * mGrid.cellSize.y + (numRows - 1) * mGrid.spacing.y;
 		mRect.sizeDelta = new Vector2(mRect.sizeDelta.x, cHeight);
@@ -211,6 +211,11 @@ public class DecoShop : UIGroup {
                                     items[i].shopEntry.transform.SetAsLastSibling();
 
 				}
+			}
+		} else {
+			// let previewed deco stop its particles
+			for (int i = 0; i < items.Length; ++i) {
+				items[i].OnShow(_show);
 			}
 		}
 

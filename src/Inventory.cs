@@ -311,8 +311,8 @@ public class Inventory : UIGroup {
 	}
 	/// <summary>
 	/// Slot 0 holds the water bucket, and slots 1 to numSlots - 3 take the items of the definition
-	/// that have the Play target type, in order. The slots from numSlots - 2 upward are left
-	/// unchanged.
+	/// that do not have the Play target type, in order (the Play items are offered outdoors). The
+	/// slots from numSlots - 2 upward are left unchanged.
 	/// </summary>
 	public static void SetItemsFromBox(AnimalDefinition definition) {
 		int iA = 0;
@@ -320,8 +320,8 @@ public class Inventory : UIGroup {
 
 		for(int i = 1; i < numSlots - 2; i++) {
 			Item item = instance.m_Pool[i];
-			// Moves past items until one with the Play target type is found; iA++ below stops the
-			// same item from filling two slots.
+			// Moves past Play items until another item is found; iA++ below stops the same item from
+			// filling two slots.
 			for(; iA < definition.items.Count; iA++) {
 				if(definition.items[iA].targetType != AnimalTargetType.Play)
 				{
@@ -356,13 +356,12 @@ public class Inventory : UIGroup {
 				Item i = instance.m_Pool[slot];
 				i.Init(item, box.animalDefinition.animalType);
 				SetItem(i, slot++);
-				// Stops after the last slot is filled, which can overwrite the dirt-bucket slot at
-				// numSlots - 1.
-				if(slot > numSlots-1) {
+				// Stops before the dirt-bucket slot at numSlots - 1.
+				if(slot >= numSlots-1) {
 					break;
 				}
 			}
-			if(slot > numSlots - 1) {
+			if(slot >= numSlots - 1) {
 				break;
 			}
 		}

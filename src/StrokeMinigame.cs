@@ -253,10 +253,10 @@ public class StrokeMinigame : MonoBehaviour
 
         AnimalAction.EndStroke();
         UISystem.SetState(UIStateID.box);
-        CamControl.SetMode(CamMode.enter, animal.GetBox().camTargetEnter);
 
         if (animal != null)
         {
+            CamControl.SetMode(CamMode.enter, animal.GetBox().camTargetEnter);
             animal.SetToTarget(animal.GetBox().GetTargetByType(AnimalTargetType.Pose));
         }
     }

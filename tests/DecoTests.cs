@@ -91,7 +91,9 @@ public class DecoTests {
 		Assert.Equal(4, DecoShop.GetNumNewItems());
 		Assert.True(Example.RunUntil(() => newItems == 0, 60));
 		Assert.Equal(0, DecoShop.GetNumNewItems());
-		Assert.True(deco.activeSelf);
+		Assert.True(deco.activeSelf && particles.isPlaying);
+		Host.Run(2, 180f);
+		Assert.False(particles.isPlaying);
 		Assert.Equal(0, Host.exceptions);
 	}
 

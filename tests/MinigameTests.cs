@@ -118,6 +118,12 @@ public class MinigameTests {
 		Assert.Equal(played + 1, SaveData.currentData.achievementData.numPlayedBallGame);
 		Assert.Contains(GameService.reportedProgress, p => p.achievementId == "playedOutside");
 		Assert.Same(pen.GetTargetByType(AnimalTargetType.Outdoor), dog.GetFollower().target);
+
+		Example.Back();
+		Inventory.AddDirtBucket();
+		pen.animalDefinition.items.AddRange(Enumerable.Repeat(slots[0].definition, 5));
+		Player.Enter(area);
+		Assert.True(Inventory.IsDirtBucketInInventory() && slots[4].definition == slots[0].definition);
 		Assert.Equal(0, Host.exceptions);
 	}
 }

@@ -149,13 +149,11 @@ namespace Store
             }
         }
 
-        /// <summary>
-        /// Only two of the three category buttons are reset here.
-        /// </summary>
         private void ResetCategories()
         {
             _bundleCategoryButtonAnimator.SetBool("Selected", false);
             _animalCategoryButtonAnimator.SetBool("Selected", false);
+            _coinsCategoryButtonAnimator.SetBool("Selected", false);
         }
 
         /// <summary>

@@ -8,6 +8,8 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get { return (float)s_Time; } }
+		// No time scale here: unscaled time runs with time.
+		public static float unscaledTime { get { return (float)s_Time; } }
 		public static int frameCount { get; internal set; }
 
 		internal static void Reset()

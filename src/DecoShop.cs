@@ -107,7 +107,7 @@ public class DecoShop : UIGroup {
 		int result = 0;
 
 		for (int i = 0; i < instance.items.Length; ++i) {
-			if (instance.items[i].isNew) {
+			if (instance.items[i].isNew && instance.items[i].Sellable) {
 				++result;
 			}
 		}

@@ -88,7 +88,7 @@ public class DecoTests {
 		Example.decoShop.OnClose();
 		Assert.False(Example.decoShop.active);
 		Assert.Equal(UIStateID.ingame, UISystem.currentState.id);
-		Assert.Equal(4, DecoShop.GetNumNewItems());
+		Assert.Equal(3, DecoShop.GetNumNewItems());
 		Assert.True(Example.RunUntil(() => newItems == 0, 60));
 		Assert.Equal(0, DecoShop.GetNumNewItems());
 		Assert.True(deco.activeSelf && particles.isPlaying);
@@ -100,7 +100,7 @@ public class DecoTests {
 	[Fact]
 	public void BoughtAndSeenDecorationsSurviveARestartAndOldSavesLoad() {
 		Example.Start(m_Save);
-		Assert.Equal(4, DecoShop.GetNumNewItems());
+		Assert.Equal(3, DecoShop.GetNumNewItems());
 		Player.FinishTutorial();
 		SaveData.AddCoins(50);
 		Open();

@@ -89,9 +89,9 @@ public class AnimalBox : ClickTarget {
         if (door != null) {
             // Only a door that was already closed skips its closing animation; an open door
             // animates shut.
-            bool doorwaswopen = door.open;
+            bool doorWasOpen = door.open;
             door.open = false;
-            if (!doorwaswopen) {
+            if (!doorWasOpen) {
                 door.SkipAni();
             }
         }
@@ -219,17 +219,17 @@ public class AnimalBox : ClickTarget {
         return null;
     }
 
-    private bool IsAccessingDoorFromOutside(AnimalTarget _currentTarget, AnimalTarget _result) {
+    private bool IsAccessingDoorFromOutside(AnimalTarget _currentTarget, AnimalTarget _newTarget) {
         bool isOutside = _currentTarget.IsOutside();
-        bool isInside = _result.IsInside();
-        bool isDoor = _result.IsDoor();
+        bool isInside = _newTarget.IsInside();
+        bool isDoor = _newTarget.IsDoor();
         return isOutside && (isInside || isDoor);
     }
 
-    private bool IsAccessingDoorFromInside(AnimalTarget _currentTarget, AnimalTarget _result) {
+    private bool IsAccessingDoorFromInside(AnimalTarget _currentTarget, AnimalTarget _newTarget) {
         bool isInside = _currentTarget.IsInside();
-        bool isOutside = _result.IsOutside();
-        bool isDoor = _result.IsDoor();
+        bool isOutside = _newTarget.IsOutside();
+        bool isDoor = _newTarget.IsDoor();
         return isInside && (isOutside || isDoor);
     }
 

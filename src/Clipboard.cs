@@ -204,11 +204,11 @@ public class Clipboard : UIGroup {
 
     public void ShowRename()
     {
-        string local = currentAnimal.GetBox().GetLocalizedName();
-        RenameText.text = local;
+        string currentName = currentAnimal.GetBox().GetLocalizedName();
+        RenameText.text = currentName;
         RenamePopup.SetActive(true);
         // The input is filled and fully selected, so typing replaces the whole current name.
-        RenameInput.text = local;
+        RenameInput.text = currentName;
         RenameInput.Select();
         RenameInput.selectionAnchorPosition = 0;
         RenameInput.selectionFocusPosition = RenameInput.text.Length;

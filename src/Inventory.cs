@@ -315,26 +315,26 @@ public class Inventory : UIGroup {
 	/// slots from numSlots - 2 upward are left unchanged.
 	/// </summary>
 	public static void SetItemsFromBox(AnimalDefinition definition) {
-		int iA = 0;
+		int itemIndex = 0;
 		SetItem(instance.m_WaterBucket, 0);
 
 		for(int i = 1; i < numSlots - 2; i++) {
 			Item item = instance.m_Pool[i];
-			// Moves past Play items until another item is found; iA++ below stops the same item from
+			// Moves past Play items until another item is found; itemIndex++ below stops the same item from
 			// filling two slots.
-			for(; iA < definition.items.Count; iA++) {
-				if(definition.items[iA].targetType != AnimalTargetType.Play)
+			for(; itemIndex < definition.items.Count; itemIndex++) {
+				if(definition.items[itemIndex].targetType != AnimalTargetType.Play)
 				{
 					break;
 				}
 			}
-			if(iA < definition.items.Count) {
-				item.Init(definition.items[iA], definition.animalType);
+			if(itemIndex < definition.items.Count) {
+				item.Init(definition.items[itemIndex], definition.animalType);
 			} else {
 				item = null;
 			}
 			SetItem(item, i);
-			iA++;
+			itemIndex++;
 		}
 	}
 	/// <summary>
@@ -343,19 +343,19 @@ public class Inventory : UIGroup {
 	/// </summary>
 	public static void SetItemsFromOutdoorArea(List<AnimalBox> connectedBoxes) {
 		int slot = 0;
-		List<AnimalType> usedCats = new List<AnimalType>();
+		List<AnimalType> usedTypes = new List<AnimalType>();
 		foreach(AnimalBox box in connectedBoxes) {
-			if(usedCats.Contains(box.type)) {
+			if(usedTypes.Contains(box.type)) {
 				continue;
 			}
-			usedCats.Add(box.type);
+			usedTypes.Add(box.type);
 			foreach(AnimalItemDefinition item in box.animalDefinition.items) {
 				if(item.targetType != AnimalTargetType.Play) {
 					continue;
 				}
-				Item i = instance.m_Pool[slot];
-				i.Init(item, box.animalDefinition.animalType);
-				SetItem(i, slot++);
+				Item poolItem = instance.m_Pool[slot];
+				poolItem.Init(item, box.animalDefinition.animalType);
+				SetItem(poolItem, slot++);
 				// Stops before the dirt-bucket slot at numSlots - 1.
 				if(slot >= numSlots-1) {
 					break;

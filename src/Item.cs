@@ -8,9 +8,9 @@ public class Item : ClickTarget
     public AnimalType animalType { get; private set; }
 
 
-	public void Init (AnimalItemDefinition item, AnimalType animal ) {
-        definition = item;
-        animalType = animal;
+	public void Init (AnimalItemDefinition _definition, AnimalType _animalType) {
+        definition = _definition;
+        animalType = _animalType;
 	}
 
     /// <summary>

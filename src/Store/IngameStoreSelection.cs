@@ -51,11 +51,11 @@ namespace Store
             priceInCoins = iap.coins;
 
 
-            RectTransform transform = (RectTransform)base.transform;
+            RectTransform rectTransform = (RectTransform)transform;
 
             // The first call stores the prefab's left inset, so later calls scale from the
             // original value instead of compounding.
-            if (border < 0) border = transform.offsetMin.x;
+            if (border < 0) border = rectTransform.offsetMin.x;
 
 
             // Ratio of screen aspect to 4:3. For example 1920x1080 gives 1.333/1.3334, about 1.0;
@@ -66,8 +66,8 @@ namespace Store
             if (ar > 1.0f) ar *= 1.25f;
 
 
-            transform.offsetMin = new Vector2(border * ar, transform.offsetMin.y);
-            transform.offsetMax = new Vector2(-border * ar, transform.offsetMax.y);
+            rectTransform.offsetMin = new Vector2(border * ar, rectTransform.offsetMin.y);
+            rectTransform.offsetMax = new Vector2(-border * ar, rectTransform.offsetMax.y);
 
             IngameStoreUI.SetScrollOffset(border * ar);
 

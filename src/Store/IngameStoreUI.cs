@@ -360,7 +360,7 @@ namespace Store
         /// Calls that match the current state are ignored, so repeated opens do not restart the
         /// animation or reselect items.
         /// </summary>
-        protected static void Show(bool _show, bool _activateHeader)
+        protected static void Show(bool _show, bool _hideSpecialEntry)
         {
             if (instance == null) return;
 
@@ -377,7 +377,7 @@ namespace Store
             }
 
 
-            if (_activateHeader) instance.specialEntry.gameObject.SetActive(false);
+            if (_hideSpecialEntry) instance.specialEntry.gameObject.SetActive(false);
 
             instance.animator.SetBool("show", _show);
 

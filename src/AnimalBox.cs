@@ -371,7 +371,7 @@ public class AnimalBox : ClickTarget {
             return false;
         }
 
-        if (selected != null && (Clickable)_clickable != null && ((Clickable)_clickable).type == ClickableType.clipboard) {
+        if (selected != null && _clickable != null && ((Clickable)_clickable).type == ClickableType.clipboard) {
             UISystem.SetState(UIStateID.clipboard, UIStateStyle.standard);
         }
 

@@ -27,7 +27,7 @@ public class AnimalDropHandler : ClickTarget {
             return false;
         }
 
-        AnimalTarget target = (AnimalTarget)animal.GetFollower().target;
+        AnimalTarget target = animal.GetFollower().target;
         AnimalTargetType currentTargetType = target != null ? target.type : AnimalTargetType.undef;
         bool isAcceptable = target != null && (currentTargetType == AnimalTargetType.Pose || currentTargetType == AnimalTargetType.SpecialFood);
         // Special food is accepted only while the animal stands still at its pose or special food

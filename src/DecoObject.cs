@@ -161,7 +161,7 @@ public class DecoItemInfo {
 		// The shop entry is created only once. Later calls just refresh it, so repeated
 		// SetSaveData calls do not add duplicates.
 		if (shopEntry == null) {
-			GameObject newEntry	= (GameObject)GameObject.Instantiate(_prefab);
+			GameObject newEntry	= GameObject.Instantiate(_prefab);
 			newEntry.SetActive(true);
 			newEntry.transform.SetParent(_parent, false);
 			newEntry.name = id;

@@ -96,8 +96,7 @@ public class DogPlayMinigame : MonoBehaviour
 
 	void CopyModel()
     {
-		Mesh mesh = m_Item.mesh;
-		ball.GetComponent<MeshFilter>().mesh = mesh;
+		ball.GetComponent<MeshFilter>().mesh = m_Item.mesh;
 
 		var materials = m_Item.materials;
 		var renderer = ball.GetComponent<MeshRenderer>();

@@ -43,7 +43,7 @@ public class Door : ClickTarget {
 		if (GetComponent<Animation>() == null)
 			return;
 
-		string aniName = (open == true) ? "open" : "close";
+		string aniName = open ? "open" : "close";
 		GetComponent<Animation>().Play(aniName);
 	}
 
@@ -66,7 +66,7 @@ public class Door : ClickTarget {
 	/// </summary>
 	public void SkipAni()
 	{
-		string aniName = (open == true) ? "open" : "close";
+		string aniName = open ? "open" : "close";
 		GetComponent<Animation>()[aniName].time = GetComponent<Animation>()[aniName].length; 
 		GetComponent<Animation>().Sample();
 	}

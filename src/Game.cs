@@ -202,7 +202,7 @@ public class Game : MonoBehaviour {
 			tutorial.SetQuestActive(SaveData.currentData.tutorialQuestId, SaveData.currentData.tutorialQuestStep);
 			isIngame = true;
 
-			string appVersion = Application.version.ToString();
+			string appVersion = Application.version;
 			// The app version string is used as the PlayerPrefs key, so the news popup shows at
 			// most once per version and never while the tutorial is active.
 			if(!tutorial.IsActive && instance._showNews && !PlayerPrefs.HasKey(appVersion)) {
@@ -268,8 +268,7 @@ public class Game : MonoBehaviour {
 		// 5, and 495 are added directly. For 50 coins, floor(0.5) = 0, so free becomes 1 and 49
 		// are added.
 		int free = Mathf.Max(1, Mathf.FloorToInt(coinAmount * 0.01f));	//1 %
-		RewardsHelper helper = new RewardsHelper();
-		helper.RewardCoins(free);
+		new RewardsHelper().RewardCoins(free);
 		SaveData.AddCoins(coinAmount - free);
 	}
 	public void PlayClickSound() {

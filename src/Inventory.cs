@@ -238,9 +238,9 @@ public class Inventory : UIGroup {
 	}
 	public void OnDragEnd3D(Vector2 _pos, GameObject _targetObj, IClickable _dragObj) {
 		if(dragItem != null) {
-			if(dragItem != null && _targetObj != null) {
+			if(_targetObj != null) {
 				Clickable c = _targetObj.GetComponent<Clickable>();
-				if(c != null && c.target != null && (ClickTarget)c.target != null) {
+				if(c != null && c.target != null) {
 					DropZone dropzone = ((ClickTarget)c.target).dropzone;
 					if(dropzone == null) {
 						dropzone = c.target.gameObject.GetComponent<DropZone>();

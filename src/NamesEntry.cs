@@ -19,7 +19,7 @@ public class NamesEntry {
 	/// prefab must contain a Text component.
 	/// </summary>
 	public NamesEntry(Transform _transform, float _height, GameObject _prefab, Transform _parent, string _text) {
-		obj = GameObject.Instantiate(_prefab) as GameObject;
+		obj = GameObject.Instantiate(_prefab);
 		obj.SetActive(true);
 		obj.transform.SetParent(_parent, false);
 		obj.name = _text;

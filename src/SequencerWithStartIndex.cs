@@ -43,8 +43,6 @@ public class SequencerWithStartIndex : Sequencer
 
     protected override TaskResult OnUpdate()
     {
-        var result = base.OnUpdate();
-
-        return result;
+        return base.OnUpdate();
     }
 }

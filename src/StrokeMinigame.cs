@@ -41,8 +41,7 @@ public class StrokeMinigame : MonoBehaviour
 
         AnimalBox box = animal.GetBox();
         var follower = animal.GetFollower();
-        var target = box.GetTargetByType(AnimalTargetType.StrokeBrush, AnimalTargetType.Pose);
-        follower.target = target;
+        follower.target = box.GetTargetByType(AnimalTargetType.StrokeBrush, AnimalTargetType.Pose);
 
         // attach to animal
         strokeEffect.transform.parent = animal.transform;

@@ -99,8 +99,8 @@ namespace Store
 
                 // Hours are not wrapped at 24, so 26h 5m 3s shows as "26:05:03".
                 textCountdown.text = Mathf.FloorToInt((float)time.TotalHours).ToString("D2") + ":" +
-                                     ((TimeSpan)time).Minutes.ToString("D2") + ":" +
-                                     ((TimeSpan)time).Seconds.ToString("D2");
+                                     time.Minutes.ToString("D2") + ":" +
+                                     time.Seconds.ToString("D2");
 
 
                 countdown.SetActive(true);
@@ -123,7 +123,7 @@ namespace Store
 
             btnBuyCoins.gameObject.SetActive(priceInCoins > 0 && iap.purchasable);
             btnBuy.gameObject.SetActive(iap.purchasable);
-            bought.gameObject.SetActive(!iap.purchasable);
+            bought.SetActive(!iap.purchasable);
         }
 
 
@@ -150,8 +150,8 @@ namespace Store
             if (time != TimeSpan.MinValue && time != TimeSpan.MaxValue)
             {
                 textCountdown.text = Mathf.FloorToInt((float)time.TotalHours).ToString("D2") + ":" +
-                    ((TimeSpan)time).Minutes.ToString("D2") + ":" +
-                    ((TimeSpan)time).Seconds.ToString("D2");
+                    time.Minutes.ToString("D2") + ":" +
+                    time.Seconds.ToString("D2");
             }
         }
 
@@ -185,7 +185,7 @@ namespace Store
                 btnBuy.gameObject.SetActive(false);
                 btnBuyCoins.gameObject.SetActive(false);
 
-                bought.gameObject.SetActive(true);
+                bought.SetActive(true);
             }
         }
     }

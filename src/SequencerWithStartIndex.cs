@@ -28,7 +28,7 @@ public class SequencerWithStartIndex : Sequencer
 
         if (index < _items.Count)
         {
-            // use the index provided to set the start index unless it is out of bounds in which case we will default to 0
+            // use the index provided to set the start index unless it is out of bounds, in which case the previous start index stays
             _startIndex = index;
         }
     }
